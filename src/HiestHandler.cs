@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Declared for GamePlayManager, which listens for its level objective.
+/// </summary>
+public class HiestHandler : MonoBehaviour
+{
+    public delegate void ShowObjective();
+    public static event ShowObjective ShowLevelObjective;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Held by the level handlers as a field type only.
+/// </summary>
+public class TransformButtonsHandler : MonoBehaviour
+{
+}
