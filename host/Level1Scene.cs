@@ -234,6 +234,7 @@ namespace Host
             menu.removeAdsButton = Button("RemoveAdsButton", main, menu);
             menu.aboutUsDialogue = Obj("AboutUsDialogue", canvas, false);
             menu.settingsDialogue = Obj("SettingsDialogue", canvas, false);
+            Add<Testing>(Button("SoundTestButton", menu.settingsDialogue, null));
             menu.rateUsDialogue = Obj("RateUsDialogue", canvas, false);
             GameObject intro = Obj("MenuIntro", main);
             Add<MainMenuLive>(intro, l =>

@@ -34,7 +34,7 @@ public class Menus_Script_Handler : MonoBehaviour,IGSSInAppPurchases
 	{
 		Time.timeScale = 1;
 		ConsoliGSSUtills.showBanner();
-		if(PlayerPrefs.GetInt("RemoveAds",0) == 0)
+		if(PlayerPrefs.GetInt(MyPlayerPrefs.removeAds,0) == 0)
 		{
 			RemoveAdsButton.SetActive(true);
 		}
@@ -242,8 +242,9 @@ public class Menus_Script_Handler : MonoBehaviour,IGSSInAppPurchases
 	public void PlayLevel(int levelNumber)
 	{
 		PlayerPrefs.SetInt("Selected_level",levelNumber);
+		GameConstants.currentLevel = levelNumber - 1;
+		GameConstants.PlayLevel = true;
 		GameConstants.current_State = GameConstants.GamePlay;
-        // Level selection is passed to gameplay only through the Selected_level key.
         SceneManager.LoadScene(GameConstants.StatHandler);
 	}
 
