@@ -30,7 +30,7 @@ public class LevelSelectionScript : MonoBehaviour
     #region Level Unlocking
     /// <summary>
     /// A card counts as unlocked when its index is at most the stored unlock count. With the
-    /// default of 0, card 0 is always open. Unlocked cards hide children 0, 1 and 2, and locked cards
+    /// default of 0, card 0 is always open. Unlocked cards hide children 1 and 2, and locked cards
     /// show children 0 and 1, so each card's child order is fixed.
     /// </summary>
     private void unlockLevels()
@@ -39,7 +39,6 @@ public class LevelSelectionScript : MonoBehaviour
         {
             if (PlayerPrefs.GetInt(MyPlayerPrefs.LevelsUnlocked, 0) >= i)
             {
-                levelCards.GetChild(i).GetChild(0).gameObject.SetActive(false);
                 levelCards.GetChild(i).GetChild(1).gameObject.SetActive(false);
                 levelCards.GetChild(i).GetChild(2).gameObject.SetActive(false);
             }

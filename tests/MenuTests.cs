@@ -186,7 +186,7 @@ public class MenuTests : GameTest
         InAppStore.PayNextPurchase();
         Click("UnlockAllLevelsButton", "unloackAllButtonClicked");
         Assert.False(Active("UnlockAllLevelsButton"));
-        Assert.False(Shown("Card15", 0) || Shown("Card15", 1) || Shown("Card15", 2));
+        Assert.False(Shown("Card15", 1) || Shown("Card15", 2));
         Click("Card15", "LevelCardClicked", "15");
         Assert.True(Active("RobotSelection"));
     }
