@@ -124,14 +124,13 @@ namespace Host
             Add<PostProcessingBehaviour>(jetCam);
             Add<SmoothFollow>(jetCam, s => s.enabled = false);
             Add<ShakeCamera>(jetCam);
-            GameObject robotParent = Obj("RobotParent", character, false);
-            GameObject robot = Obj("Robot", robotParent, true, "Player");
+            GameObject robot = Obj("Robot", character, false, "Player");
             Box(robot, 2);
             Add<HeroCtrl>(robot);
             Add<HeroCamera>(robot);
             Add<Animator>(robot);
             var hero = Add<HeroControllerExtension>(robot);
-            GameObject robotCam = gm.mainCam = Obj("RobotCamera", robotParent);
+            GameObject robotCam = gm.mainCam = Obj("RobotCamera", character, false);
             Add<Camera>(robotCam);
             var shake = Add<ShakeCamera>(robotCam);
 
