@@ -88,7 +88,7 @@ namespace Host
                 Console.WriteLine($"no active object {name}");
                 return;
             }
-            if (named != null) Console.WriteLine($"{name} at {named.transform.position}");
+            if (named != null) Console.WriteLine($"{name} at {named.transform.position} rotation {named.transform.eulerAngles}");
             var roots = named != null ? new List<GameObject> { named }
                 : Loop.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy).ToList();
             foreach (GameObject root in roots) ShowTree(root.transform, "  ");
@@ -110,7 +110,12 @@ namespace Host
                 }
                 else if (c is Slider slider) parts.Add($"value {slider.value:0.00}");
                 else if (c is Button button && !button.interactable) parts.Add("(locked)");
+                else if (c is TrailRenderer trail) parts.Add($"trail {trail.time:0.00}");
                 else if (c is Renderer renderer && !renderer.enabled) parts.Add("(hidden)");
+                else if (c is Animator animator && animator.enabled) parts.Add("(animating)");
+                else if (c is FlightSystem flight) parts.Add($"speed {flight.Speed:0}");
+                else if (c is Rigidbody body && !body.isKinematic && body.velocity != Vector3.zero) parts.Add($"velocity {body.velocity}");
+                else if (c is UnityEngine.PostProcessing.PostProcessingBehaviour post && post.profile.chromaticAberration.enabled) parts.Add("(chromatic aberration)");
                 else if (c is AudioSource audio && audio.isPlaying) parts.Add($"(playing {audio.clip.name})");
                 else if (c is Behaviour b && c.GetType().Assembly.GetName().Name == "Game") parts.Add(b.enabled ? $"<{c.GetType().Name}>" : $"<{c.GetType().Name} off>");
             }

@@ -73,6 +73,7 @@ namespace Host
             // The HUD.
             GameObject hud = gm.gpUiManager = Obj("GameplayUI", null, false);
             var ui = Add<GpUiManager>(hud);
+            Add<GameUI>(hud);
             ui.robotControls = gm.robotControls = Obj("RobotControls", hud, false);
             ui.jetControls = gm.jetControls = Obj("JetControls", hud, false);
             GameObject controls = Obj("Controls", hud, false);
@@ -195,7 +196,7 @@ namespace Host
             levels.TruckPosition = zee.TruckPosition = Obj("TruckStart", null, new Vector3(100, 0, 0)).transform;
             levels.RCC_Cam = zee.RCC_Cam = Obj("CarCamera", null, false);
             Add<Camera>(levels.RCC_Cam);
-            levels.Submarine = zee.Submarine = Submarine(gpm, joystick, hud);
+            levels.Submarine = zee.Submarine = Submarine(gpm, joystick, hud, variant == "Submarine");
             levels.SubmarinePos = zee.SubmarinePos = Obj("SubmarineStart", null, new Vector3(0, 100, 500)).transform;
             levels.Sub_Camera = zee.Sub_Camera = Obj("SubmarineCamera", null, false);
             Add<Camera>(levels.Sub_Camera);
@@ -204,7 +205,7 @@ namespace Host
             levels.SubmarinLevel = zee.SubmarinLevel = variant == "Submarine";
             for (int i = 0; i < Levels.Length; i++) LevelModel(handlerObject, i, robot, persons, explosion, black);
             Fill(persons, gpmObject);
-            if (variant == "Truck") TruckParking(handlerObject, hud);
+            if (variant != null) TruckParking(handlerObject, hud, variant == "Truck");
 
             // The city, its traffic and the zones the levels use.
             GameObject environment = gm.Environment = Obj("Environment", null, false);
@@ -307,7 +308,7 @@ namespace Host
             Add<Plane_Player>(jet);
             Add<DamageManager>(jet, d => d.Effect = wreck);
             Add<PlayerDead>(jet, p => p.gpUiManager = ui);
-            Add<FlightOnHit>(jet, f => f.SoundOnHit = new[] { new AudioClip("jet_hit") });
+            Add<FlightOnHit>(jet, f => { f.SoundOnHit = new[] { new AudioClip("jet_hit") }; f.Damage = 100; });
             Add<WorldRecenter>(jet);
             string[] children = { "JetModel", "CockpitCamera1", "CockpitCamera2", "Trail", "Flare", "Boost", "Engine", "Wings", "Lights", "EndShotCamera" };
             foreach (string name in children) Obj(name, jet, name == "JetModel" || name == "Trail" || name == "Boost");
@@ -493,7 +494,7 @@ namespace Host
             return truck;
         }
 
-        static GameObject Submarine(GamePlayManager gpm, CnControls.SimpleJoystick joystick, GameObject hud)
+        static GameObject Submarine(GamePlayManager gpm, CnControls.SimpleJoystick joystick, GameObject hud, bool buttons)
         {
             GameObject sub = Obj("Submarine", null, false, "Submarine");
             var body = Add<Rigidbody>(sub, r => r.useGravity = false);
@@ -516,11 +517,12 @@ namespace Host
             controller.turnSpeed = 45;
             controller.UpSpeed = 10;
             controller.DownSpeed = 10;
+            foreach (string name in new[] { "UpButton", "DownButton", "SubBoostButton" }) Button(name, hud, controller, buttons);
             return sub;
         }
 
-        /// <summary>The truck level's parking spot (five markers, then the trigger) and its timer.</summary>
-        static void TruckParking(GameObject handler, GameObject hud)
+        /// <summary>The parking spot (five markers, then the trigger) and, on the truck level, its timer.</summary>
+        static void TruckParking(GameObject handler, GameObject hud, bool timed)
         {
             GameObject parking = Obj("TruckParking", handler);
             Add<LevelModel>(parking);
@@ -528,6 +530,7 @@ namespace Host
             GameObject spot = Obj("ParkingSpot", parking, new Vector3(100, 0, 40));
             Box(spot, 4, true);
             Add<ParkedScript>(spot);
+            if (!timed) return;
             GameObject timer = Obj("Timer", hud);
             Add<Text>(Obj("TimerText", timer));
             Add<TimerScript>(timer, t => t.TotaltimerValue = 60);

@@ -818,7 +818,7 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     public void ConverToSubmarine()
     {
-   
+        jetParent.SetActive(true);
         jetButton.SetActive(false);
         robotToJet.transform.localPosition = myPlayer.transform.localPosition;
         robotToJet.transform.localRotation = myPlayer.transform.localRotation;
