@@ -1,0 +1,296 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.PostProcessing;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The jet, submarine and truck jobs through the Level1 scene and its variants, then the rules they rest on.</summary>
+public class VehicleTests : GameTest
+{
+    /// <summary>Starts level n by the shortcut and closes its objective dialogue.</summary>
+    static void Play(int level)
+    {
+        GameConstants.PlayLevel = true;
+        GameConstants.currentLevel = level;
+        PlayerPrefs.SetInt("Selected_level", level + 1);
+        Load("Level1");
+        Click("ObjectiveDialogue", "OkButtonClicked");
+        Wait(0.1f);
+    }
+
+    static void Start(string scene)
+    {
+        Load(scene);
+        Click("ObjectiveDialogue", "OkButtonClicked");
+    }
+
+    static float Speed => Get<FlightSystem>("Jet").Speed;
+
+    static void Place(string name, float x, float y, float z) => Find(name).transform.position = new Vector3(x, y, z);
+
+    [Fact]
+    public void RobotTurnsIntoTheJetAndBack()
+    {
+        Play(4);
+        Click("JetButton", "ConverToJet");
+        Assert.False(Active("Robot"));
+        Assert.True(Get<Animation>("RobotToJet").isPlaying);
+        Assert.Equal(2, Get<Animation>("RobotToJet")["TransferToJet"].speed);
+        Wait(1.1f);
+        Assert.True(Active("Jet") && Active("JetControls"));
+        Assert.Equal(5, Speed);
+        Wait(2);
+        Assert.Equal(10, Speed);
+        Assert.True(Active("RobotButton"));
+        Assert.Same(Find("Jet"), Get<bl_MiniMap>("JetMap").m_Target);
+
+        Click("RobotButton", "ConverToRobot");
+        Assert.Equal(5, Speed);
+        Assert.False(Active("Jet"));
+        Assert.True(Get<Animation>("JetToRobot").isPlaying);
+        Wait(1.1f);
+        Assert.True(Active("Robot") && Active("RobotControls"));
+        Assert.Equal(Find("Jet").transform.localPosition + Vector3.up, Find("Robot").transform.localPosition);
+        Assert.False(Active("JetButton"));
+        Wait(2);
+        Assert.True(Active("JetButton"));
+    }
+
+    [Fact]
+    public void SwitchButtonsTurnTheRobotIntoSubmarineModeAndBack()
+    {
+        Play(4);
+        Click("SwitchToJetButton", "SwitchToJetClicked");
+        Assert.False(Active("Robot") || Active("JetButton"));
+        Wait(1.1f);
+        Assert.True(Active("Jet") && Active("JetCamera") && Active("JetControls"));
+        Assert.True(Get<UnityStandardAssets.Utility.SmoothFollow>("JetCamera").enabled);
+        Assert.False(Get<ShakeCamera>("JetCamera").enabled);
+        Click("SwitchToRobotButton", "SwitchToRobotClicked");
+        Assert.False(Active("Jet"));
+        Wait(1.1f);
+        Assert.True(Active("Robot") && Active("RobotControls"));
+        Assert.Equal(Find("RobotDropPoint").transform.localPosition, Find("Robot").transform.localPosition);
+        Wait(2);
+        Assert.False(Active("JetButton"));
+    }
+
+    [Fact]
+    public void BoostSpeedsTheJetUpWithItsEffectsAndReleaseSettlesAt60()
+    {
+        Play(1);
+        var aberration = Get<PostProcessingBehaviour>("JetCamera").profile.chromaticAberration;
+        Click("BoostButton", "BoostPressed");
+        Assert.Equal(150, Speed);
+        Assert.True(aberration.enabled && Active("BoostEffect"));
+        Assert.True(Printed("[audio] play boost"));
+        Click("BoostButton", "BoostReleased");
+        Assert.Equal(60, Speed);
+        Assert.False(aberration.enabled || Active("BoostEffect"));
+    }
+
+    [Fact]
+    public void JetLevelFliesFiresAndCountsAPlaneShotDown()
+    {
+        Play(1);
+        Assert.True(Active("Jet") && Active("JetControls"));
+        Wait(6.8f);
+        Assert.Equal(10, Speed);
+        Wait(0.2f);
+        Assert.Equal(60, Speed);
+        Find("LevelModel1").SetActive(true); // the level model's own start is the level handler's job
+        Place("Jet", 0, 50, 130);
+        Click("JetRocketButton", "RocketButton", "false");
+        Assert.True(Active("Rocket(Clone)"));
+        Wait(1.5f);
+        Assert.Null(Find("EnemyPlane1_0"));
+        Assert.True(Printed("EnemyKilled"));
+        Assert.StartsWith("1/", Get<Text>("EnemyBarText").text);
+    }
+
+    [Fact]
+    public void BulletsSpeedUpToTheirMaxAndExpire()
+    {
+        Play(1);
+        Place("Jet", 50, 50, 0);
+        Click("BulletButton", "BulletButton", "false");
+        var bullet = Get<MoverBullet>("Bullet(Clone)");
+        Wait(1);
+        Assert.InRange(bullet.Speed, 99, 101);
+        Assert.True(bullet.GetComponent<Rigidbody>().velocity.z > 90);
+        Wait(1.5f);
+        Assert.InRange(bullet.Speed, 120, 120.5f);
+        Wait(0.6f);
+        Assert.False(bullet);
+    }
+
+    [Theory]
+    [InlineData("Building", 200, 50, 286)]
+    [InlineData("Airport", -200, 0, 270)]
+    public void CrashingIntoTheCityOrTheAirportKillsTheJet(string obstacle, float x, float y, float z)
+    {
+        Play(1);
+        Place("Jet", x, y, z);
+        Wait(0.5f);
+        Assert.Null(Find("Jet"));
+        Assert.True(Printed("[audio] play jet_hit"));
+        Assert.True(Active("LevelFailDialogue") && GameConstants.levelFailed);
+        Assert.True(Active(obstacle) && Active("JetWreck(Clone)"));
+    }
+
+    [Fact]
+    public void SwitchCameraCyclesTheCockpitCamerasPlayerManagerRegistered()
+    {
+        Play(1);
+        var seen = new bool[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Click("SwitchCameraButton", "SwitchCamera");
+            seen[i] = Active("CockpitCamera1") && !Active("CockpitCamera2");
+        }
+        Assert.Equal(new[] { true, false, true }, seen);
+    }
+
+    [Fact]
+    public void CockpitIndicatorDrawsCrosshairEnemyMarkersHorizonAndSpeed()
+    {
+        Play(1);
+        Find("LevelModel1").SetActive(true);
+        Wait(0.1f);
+        string gui = string.Join("\n", Loop.GuiLines);
+        Assert.Contains("texture crosshair", gui);
+        Assert.Contains("\"[EnemyPlane1_0]\"", gui);
+        Assert.Contains("\"[EnemyPlane1_1]\"", gui);
+        Assert.Contains("texture horizon_line", gui);
+        Assert.Contains("texture horizon_steps", gui);
+        Assert.Contains("label \"10\"", gui);
+    }
+
+    [Fact]
+    public void SubmarineLevelSetsUpAndTheJoystickDrivesIt()
+    {
+        Start("SubmarineLevel");
+        Assert.True(Active("Submarine") && Active("SubmarineCamera"));
+        Assert.Equal("submarine_music", Get<AudioSource>("gameplay_music").clip.name);
+        Loop.HoldAxis("Vertical", 1);
+        Wait(1);
+        Assert.InRange(Find("Submarine").transform.position.z, 519, 521);
+        Loop.HoldAxis("Vertical", 0);
+        Loop.HoldAxis("Horizontal", 1);
+        Wait(1);
+        Assert.InRange(Find("Submarine").transform.eulerAngles.y, 43, 46);
+    }
+
+    [Theory]
+    [InlineData(100, true)]
+    [InlineData(150, false)]
+    public void SubmarineMovesAndTurnsOnlyUnderWater(float height, bool moves)
+    {
+        Start("SubmarineLevel");
+        Place("Submarine", 0, height, 500);
+        Loop.HoldAxis("Vertical", -1);
+        Loop.HoldAxis("Horizontal", -1);
+        Wait(0.5f);
+        Assert.Equal(moves, Find("Submarine").transform.position.z < 499);
+        Assert.Equal(moves, Find("Submarine").transform.eulerAngles.y > 1);
+        Assert.Equal(moves, Get<Animator>("Shark").enabled);
+    }
+
+    [Fact]
+    public void SubmarineRisesTo167ShowingTheRobotButtonAndDivesHidingIt()
+    {
+        Start("SubmarineLevel");
+        Click("UpButton", "UpBtnPressed");
+        Wait(6.5f);
+        Assert.False(Find("RobotButton").activeSelf);
+        Wait(0.4f);
+        Assert.InRange(Find("Submarine").transform.position.y, 167, 167.3f);
+        Assert.True(Find("RobotButton").activeSelf);
+        Click("UpButton", "UpBtnReleased");
+        Click("DownButton", "DownBtnPressed");
+        Wait(1);
+        Assert.InRange(Find("Submarine").transform.position.y, 157, 157.3f);
+        Assert.False(Find("RobotButton").activeSelf);
+    }
+
+    [Fact]
+    public void SubmarineBoostDrivesAt280UntilReleased()
+    {
+        Start("SubmarineLevel");
+        Click("SubBoostButton", "Boost", "true");
+        Wait(0.5f);
+        Assert.InRange(Find("Submarine").transform.position.z, 639, 641);
+        Click("SubBoostButton", "Boost", "false");
+        Loop.HoldAxis("Vertical", 1);
+        Wait(0.5f);
+        Assert.InRange(Find("Submarine").transform.position.z, 649, 651);
+    }
+
+    [Fact]
+    public void RocketButtonAnimatesOnlyInsideTheRangeZone()
+    {
+        Start("SubmarineLevel");
+        Assert.False(Get<Animator>("SubRocketButton").enabled);
+        Place("Submarine", 0, 100, 560);
+        Wait(0.1f);
+        Assert.True(Get<Animator>("SubRocketButton").enabled);
+        Place("Submarine", 0, 100, 500);
+        Wait(0.1f);
+        Assert.False(Get<Animator>("SubRocketButton").enabled);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void SubmarineDamageLowersTheHealthBarUntilTheLevelIsWonOrLost(bool parked)
+    {
+        Start("SubmarineLevel");
+        Click("Submarine", "ApplyDamage", "25");
+        Assert.Equal(0.75f, Get<Image>("HealthBar").fillAmount, 3);
+        if (parked)
+        {
+            Place("Submarine", 100, 0, 40);
+            Wait(2.9f);
+            Assert.False(Active("LevelCompleteDialogue") || Active("Controls"));
+            Wait(0.2f);
+            Assert.True(Active("LevelCompleteDialogue"));
+        }
+        else Get<GpUiManager>("GameplayUI").ShowLevelFailDialogue();
+        Click("Submarine", "ApplyDamage", "25");
+        Assert.Equal(0.75f, Get<Image>("HealthBar").fillAmount, 3);
+    }
+
+    [Fact]
+    public void TruckParksInTheSpotAndCompletesTheLevel()
+    {
+        Start("TruckLevel");
+        Assert.True(Active("Truck") && Active("MapPreview") && Active("CarCamera"));
+        Assert.Equal(new Vector3(100, 0, 0), Find("Truck").transform.position);
+        Assert.Equal("truck_music", Get<AudioSource>("gameplay_music").clip.name);
+        Loop.HoldAxis("Vertical", 1);
+        while (!Get<ParkedScript>("ParkingSpot").triggered) Wait(0.02f);
+        var truck = Get<RCC_CarControllerV3>("Truck");
+        Assert.False(Active("Controls"));
+        Assert.True(Enumerable.Range(0, 5).All(k => !Get<MeshRenderer>("ParkingMarker" + k).enabled));
+        Wait(0.1f);
+        Assert.Equal(1, truck.handbrakeInput);
+        while (truck.speed > 1) Wait(0.02f);
+        Wait(0.9f);
+        Assert.False(Active("LevelCompleteDialogue"));
+        Wait(0.2f);
+        Assert.True(Active("LevelCompleteDialogue"));
+    }
+
+    [Fact]
+    public void TimerCountsDownWholeSecondsAndFailsTheLevelASecondAfterZero()
+    {
+        Start("TruckLevel");
+        Wait(0.5f);
+        Assert.Equal("59", Get<Text>("TimerText").text);
+        Wait(59.6f);
+        Assert.Equal("0", Get<Text>("TimerText").text);
+        Assert.False(Active("LevelFailDialogue"));
+        Wait(1);
+        Assert.True(Active("LevelFailDialogue"));
+    }
+}
