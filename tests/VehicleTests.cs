@@ -18,8 +18,11 @@ public class VehicleTests : GameTest
         Wait(0.1f);
     }
 
+    /// <summary>Starts a variant scene on level 4, which has no opening cutscene to pause it again.</summary>
     static void Start(string scene)
     {
+        GameConstants.currentLevel = 4;
+        PlayerPrefs.SetInt("Selected_level", 5);
         Load(scene);
         Click("ObjectiveDialogue", "OkButtonClicked");
     }
