@@ -61,6 +61,7 @@ namespace Host
             Add<DeadTime>(explosion);
             GameObject debris = Obj("Debris", prefabs);
             Add<Rigidbody>(debris);
+            Box(debris, 1);
             GameObject wreck = Obj("JetWreck", prefabs);
             Add<ExplosionObject>(wreck, e => { e.Prefab = debris; e.Num = 6; e.Scale = 2; e.Force = new Vector3(50, 100, 50); e.Sounds = new[] { new AudioClip("jet_crash") }; });
             Add<DeadTime>(wreck);
