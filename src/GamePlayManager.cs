@@ -86,11 +86,11 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        LevelHandler.SetPickUpPosition += SetPickUpPosition;
-        LevelHandler.SetLevelType += SetLevelType;
+        ZeeLevelHandler.SetPickUpPosition += SetPickUpPosition;
+        ZeeLevelHandler.SetLevelType += SetLevelType;
         ZeeLevelHandler.SetLevelObjectiveText += SetLevelObjectiveText;
-        LevelHandler.ShowWeaponary += ShowWeaponary;
-        LevelHandler.SetStartPosition += SetStartPosition;
+        ZeeLevelHandler.ShowWeaponary += ShowWeaponary;
+        ZeeLevelHandler.SetStartPosition += SetStartPosition;
         ZeeLevelHandler.SetEnemiesToKill += SetEnemiesToKill;
         RobotBattleHandler.SetEnemiesToKill += SetEnemiesToKill;
         RobotBattleHandler.ShowLevelObjective += ShowLevelObjective;
@@ -184,11 +184,11 @@ public class GamePlayManager : MonoBehaviour
         MiniGun_FireScript_Handler.GunBulletsFired -= GunBulletsFired;
         MiniGun_FireScript_Handler.SetYAxis -= SetYAxis;
         HomingMissile_Launcher.RocketFired -= RocketFired;
-        LevelHandler.SetLevelType -= SetLevelType;
+        ZeeLevelHandler.SetLevelType -= SetLevelType;
         ZeeLevelHandler.SetLevelObjectiveText -= SetLevelObjectiveText;
-        LevelHandler.ShowWeaponary -= ShowWeaponary;
-        LevelHandler.SetStartPosition -= SetStartPosition;
-        LevelHandler.SetPickUpPosition -= SetPickUpPosition;
+        ZeeLevelHandler.ShowWeaponary -= ShowWeaponary;
+        ZeeLevelHandler.SetStartPosition -= SetStartPosition;
+        ZeeLevelHandler.SetPickUpPosition -= SetPickUpPosition;
         ZeeLevelHandler.SetEnemiesToKill -= SetEnemiesToKill;
         ObjectiveDialogueHandler.ShowControls -= ShowControls;
         PickUpHandler.OnPickingPosition -= OnPickingPosition;
@@ -631,7 +631,7 @@ public class GamePlayManager : MonoBehaviour
         gpUiManager.UpdateEnemyBar(enemiesKilledSoFar.ToString() + "/" + totalEnemiesToKill.ToString());
     }
     /// <summary>
-    /// Before the last level, the saved level number goes up by one and gameplay reloads through
+    /// Before the last level, both level numbers go up by one and gameplay reloads through
     /// the StatHandler scene. After the last level, the game goes back to the menu through that
     /// same scene.
     /// </summary>
@@ -643,6 +643,7 @@ public class GamePlayManager : MonoBehaviour
         if (num < GameConstants.TotalLevels)
         {
             PlayerPrefs.SetInt("Selected_level", PlayerPrefs.GetInt("Selected_level", 1) + 1);
+            GameConstants.currentLevel++;
             num = PlayerPrefs.GetInt("Selected_level", 1);
             GameConstants.current_State = GameConstants.GamePlay;
             SceneManager.LoadSceneAsync(GameConstants.StatHandler);

@@ -6,11 +6,12 @@ public class TrafficHandler : MonoBehaviour {
 	public GameObject[] civilians;
 
 	void Start () {
+		StartCoroutine (HandleTrafficCars ());
 	}
 
 	/// <summary>
 	/// Per-level traffic thinning after a 5-second delay; the hard-coded indices require
-	/// trafficCars to be at least that long. Start here does not launch it.
+	/// trafficCars to be at least that long.
 	/// </summary>
 	IEnumerator HandleTrafficCars(){
 		if (GameConstants.currentLevel == 10) {

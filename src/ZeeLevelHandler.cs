@@ -49,14 +49,18 @@ public class ZeeLevelHandler : MonoBehaviour {
 
 
     void OnEnable() {
-        // This local hides the currentLevel field, which is never assigned and stays 0 for
-        // SetGame.
+        // SetGame reads the field as a child index, level 1 being child 0.
         int currentLevel = PlayerPrefs.GetInt ("Selected_level", 1);
+        this.currentLevel = currentLevel - 1;
 		// Levels are numbered from 1 but children from 0, so level 1 uses child 0.
 		levelModel=transform.GetChild(currentLevel-1).GetComponent<LevelModel>();
 		isShootingLevel = levelModel.isShootingLevel;
+        isRescueLevel = levelModel.isRescueLevel;
+        isDualLevel = levelModel.isDualLevel;
+        startPosition = levelModel.startPosition;
         objectiveText = levelModel.objectiveText;
         StartCoroutine(AddDelay());
+        StartCoroutine(StartGamePlay());
         // Alternates between the first two skyboxes: odd levels use index 1, even levels index 0.
         RenderSettings.skybox = (_skyboxes[currentLevel%2]);
 	}
