@@ -388,6 +388,7 @@ namespace Host
                 Add<EnemyDead>(plane);
                 Add<Plane_AI>(plane);
             }
+            if (i == 10) Tutorial(level, model, robot, black);
             if (type < 2) return;
 
             bool cutscene = i == 0 || i == 3;
@@ -460,6 +461,34 @@ namespace Host
             trios.fadeAmount = 0.1f;
             trios.fadeDelay = 0.05f;
             trios.blackImage = black;
+        }
+
+        /// <summary>Level 10's tutorial: its hints, its own fly button, the walk point and the final point.</summary>
+        static void Tutorial(GameObject level, LevelModel model, GameObject robot, Image black)
+        {
+            GameObject go = Obj("TutorialHandler", level);
+            var t = Add<TutorialHandler>(go);
+            t.tutorialTexts = new[] { "Move the joystick to walk to the marker.", "Drag the touch pad to look around.", "Press the fly button to take off.",
+                "Drag the touch pad up to rise.", "Push the joystick to fly ahead.", "Fly to the point on the map.", "Press the fly button to land." };
+            t.tutorialHeading = Obj("TutorialHeading", go, false);
+            t.tutorialTextField = Add<Text>(Obj("TutorialText", t.tutorialHeading));
+            t.joyStickButton = Obj("JoystickHint", go, false);
+            t.FlyButton = Button("TutorialFlyButton", go, t, false);
+            t.touchDetails = new[] { Obj("TouchPadHint", go, false), Obj("TouchPadArrows", go, false) };
+            t.pointerToFly = Obj("PointerToFly", go, false);
+            t.mapData = Obj("TutorialMapPoint", go, false);
+            t.StartPosition = model.startPosition;
+            t.myPlayer = robot.transform;
+            t.blackImage = black;
+            t.fadeAmount = 0.1f;
+            t.fadeDelay = 0.05f;
+            t.playerPoint = Obj("WalkPoint", level, new Vector3(0, 0, 15));
+            t.secondPosition = Obj("FinalPoint", level, new Vector3(0, 20, 60), false);
+            foreach (GameObject point in new[] { t.playerPoint, t.secondPosition })
+            {
+                Box(point, 4, true);
+                Add<TutorialWalkPoint>(point, w => { w.tutorialHandler = t; w.isLevelComplete = point == t.secondPosition; });
+            }
         }
 
         static Animation[] Wheels(GameObject car)

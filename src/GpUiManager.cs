@@ -84,7 +84,7 @@ public class GpUiManager : MonoBehaviour
 
     /// <summary>
     /// Completing a level opens the next one in both level counters: LevelsUnlocked counts from 0
-    /// for the level cards, unlockLevel from 1 for the level buttons.
+    /// for the level cards, unlockLevel from 1 for the level buttons, up to the last button.
     /// </summary>
     public void ShowLevelCompleteDialogue()
     {
@@ -94,10 +94,10 @@ public class GpUiManager : MonoBehaviour
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, GameConstants.currentLevel + 1);
         }
-        int selectedLevel = PlayerPrefs.GetInt("Selected_level", 1);
-        if (PlayerPrefs.GetInt("unlockLevel", 1) < selectedLevel + 1)
+        int nextLevel = System.Math.Min(PlayerPrefs.GetInt("Selected_level", 1) + 1, GameConstants.TotalLevels);
+        if (PlayerPrefs.GetInt("unlockLevel", 1) < nextLevel)
         {
-            PlayerPrefs.SetInt("unlockLevel", selectedLevel + 1);
+            PlayerPrefs.SetInt("unlockLevel", nextLevel);
         }
         PlayerPrefs.Save();
     }
