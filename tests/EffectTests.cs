@@ -25,7 +25,6 @@ public class EffectTests : GameTest
     public void ShotDownPlaneExplodesWithASoundAndTheBlastClearsAway()
     {
         PlayJetLevel();
-        Find("LevelModel1").SetActive(true); // the level model's own start is the level handler's job
         Find("Jet").transform.position = new Vector3(0, 50, 130);
         Click("JetRocketButton", "RocketButton", "false");
         Wait(1.5f);

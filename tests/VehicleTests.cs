@@ -101,7 +101,6 @@ public class VehicleTests : GameTest
         Assert.Equal(10, Speed);
         Wait(0.2f);
         Assert.Equal(60, Speed);
-        Find("LevelModel1").SetActive(true); // the level model's own start is the level handler's job
         Place("Jet", 0, 50, 130);
         Click("JetRocketButton", "RocketButton", "false");
         Assert.True(Active("Rocket(Clone)"));
@@ -158,7 +157,6 @@ public class VehicleTests : GameTest
     public void CockpitIndicatorDrawsCrosshairEnemyMarkersHorizonAndSpeed()
     {
         Play(1);
-        Find("LevelModel1").SetActive(true);
         Wait(0.1f);
         string gui = string.Join("\n", Loop.GuiLines);
         Assert.Contains("texture crosshair", gui);
