@@ -6,16 +6,6 @@ using Xunit;
 /// <summary>The effects and the iTween samples through the host's scenes, then the rules they rest on.</summary>
 public class EffectTests : GameTest
 {
-    static void PlayJetLevel()
-    {
-        GameConstants.PlayLevel = true;
-        GameConstants.currentLevel = 1;
-        PlayerPrefs.SetInt("Selected_level", 2);
-        Load("Level1");
-        Click("ObjectiveDialogue", "OkButtonClicked");
-        Wait(0.1f);
-    }
-
     /// <summary>A copy of one of the scene's prefabs, placed as the game would spawn it.</summary>
     static GameObject Spawn(string prefab, Vector3 at) => Object.Instantiate(Find(prefab), at, Quaternion.identity);
 
@@ -24,7 +14,7 @@ public class EffectTests : GameTest
     [Fact]
     public void ShotDownPlaneExplodesWithASoundAndTheBlastClearsAway()
     {
-        PlayJetLevel();
+        StartLevel(1);
         Find("Jet").transform.position = new Vector3(0, 50, 130);
         Click("JetRocketButton", "RocketButton", "false");
         Wait(1.5f);
@@ -72,7 +62,7 @@ public class EffectTests : GameTest
     [Fact]
     public void TrailTimeHoversAroundATenthOfASecond()
     {
-        PlayJetLevel();
+        StartLevel(1);
         TrailRenderer trail = Get<TrailRenderer>("Trail");
         Wait(0.5f);
         var times = Enumerable.Range(0, 100).Select(_ => { Loop.Step(); return trail.time; }).ToList();
@@ -86,7 +76,7 @@ public class EffectTests : GameTest
     [InlineData(800, true)]
     public void WorldRecentersWhenThePlayerPassesTheThreshold(float x, bool recentered)
     {
-        PlayJetLevel();
+        StartLevel(1);
         Find("Jet").transform.position = new Vector3(x, 50, 0);
         Loop.Step();
         Assert.Equal(recentered, Find("Jet").transform.position.x < 10);

@@ -39,6 +39,18 @@ public abstract class GameTest
         Loop.Step();
     }
 
+    /// <summary>The shortcut into a level: the picked level in both numbers, then Level1, its objective closed unless told not to.</summary>
+    protected static void StartLevel(int level, bool ok = true)
+    {
+        GameConstants.PlayLevel = true;
+        GameConstants.currentLevel = level;
+        PlayerPrefs.SetInt("Selected_level", level + 1);
+        Load("Level1");
+        if (!ok) return;
+        Click("ObjectiveDialogue", "OkButtonClicked");
+        Wait(0.1f);
+    }
+
     protected static void Click(string objectName, string method, string arg = null) => Commands.Click(objectName, method, arg);
 
     protected static void Wait(float seconds) => Loop.Run(seconds);
@@ -48,6 +60,8 @@ public abstract class GameTest
     protected static bool Active(string name) => Find(name) is GameObject go && go.activeInHierarchy;
 
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    protected static void Move(string name, float x, float y, float z) => Find(name).transform.position = new Vector3(x, y, z);
 
     protected static bool Printed(string text) => Loop.Log.Any(l => l.Contains(text));
 }

@@ -6,18 +6,6 @@ using static LevelTests;
 /// <summary>The rules the robot level jobs rest on: level types, start, props, kill target, waves, health, unlock, traffic, tutorial.</summary>
 public class LevelRuleTests : GameTest
 {
-    /// <summary>The shortcut into a level: the picked level in both numbers, then Level1.</summary>
-    static void Start(int level, bool ok = true)
-    {
-        GameConstants.PlayLevel = true;
-        GameConstants.currentLevel = level;
-        PlayerPrefs.SetInt("Selected_level", level + 1);
-        Load("Level1");
-        if (!ok) return;
-        Click("ObjectiveDialogue", "OkButtonClicked");
-        Wait(0.1f);
-    }
-
     [Theory]
     [InlineData(5, true, "0/4")]
     [InlineData(3, true, "0/2")]
@@ -25,7 +13,7 @@ public class LevelRuleTests : GameTest
     [InlineData(10, false, null)]
     public void LevelTypeShowsWeaponsAndTheBarOnlyOnShootingAndDualLevels(int level, bool weapons, string bar)
     {
-        Start(level);
+        StartLevel(level);
         Wait(0.1f);
         Assert.Equal(weapons, Active("WeaponButtons"));
         Assert.Equal(weapons, Active("MiniGunLeft"));
@@ -38,7 +26,7 @@ public class LevelRuleTests : GameTest
     [InlineData(5, "Robot", 0)]
     public void TheRobotOrOnLevelsOneAndTwoTheJetStartsAtTheStartPosition(int level, string player, float y)
     {
-        Start(level, false);
+        StartLevel(level, false);
         Move(player, 9, 9, 9);
         Wait(0.1f);
         Assert.Equal(new Vector3(0, y, 0), Find(player).transform.position);
@@ -50,7 +38,7 @@ public class LevelRuleTests : GameTest
     [InlineData(5, false)]
     public void LevelsZeroAndThreeShowTheirPropsFromOneToEightSeconds(int level, bool props)
     {
-        Start(level);
+        StartLevel(level);
         Transform model = Find("LevelModel" + level).transform;
         bool Shown() => model.GetChild(1).gameObject.activeSelf && model.GetChild(2).gameObject.activeSelf;
         Wait(0.85f);
@@ -71,7 +59,7 @@ public class LevelRuleTests : GameTest
     public void FlyingEnemiesWaitForTheGroundCriminalsUntilTheFlyingTutorialIsDone(int status, bool atOnce)
     {
         PlayerPrefs.SetInt("flyingTutorialStatus", status);
-        Start(5);
+        StartLevel(5);
         Wait(0.1f);
         Assert.Equal(atOnce, Active("FlyingCriminal5_0") && Active("FlyingCriminal5_1"));
     }
@@ -79,7 +67,7 @@ public class LevelRuleTests : GameTest
     [Fact]
     public void DualLevelGetsItsPickUpPointAndReachingTheKillTargetDoesNotCompleteIt()
     {
-        Start(3);
+        StartLevel(3);
         Wait(3.5f);
         Click("ObjectiveDialogue", "OkButtonClicked");
         Move("Robot", 21, 0, 0);
@@ -102,7 +90,7 @@ public class LevelRuleTests : GameTest
     public void AboveTotalLevelsEachClearedWaveAddsTwentyHealthOrTenOnLevelSeventeen(int level, float hurt, float before, float after)
     {
         PlayerPrefs.SetInt("flyingTutorialStatus", 1);
-        Start(5);
+        StartLevel(5);
         Move("Robot", 0, 0, 20);
         Wait(hurt);
         Move("Robot", 0, 0, -10);
@@ -127,7 +115,7 @@ public class LevelRuleTests : GameTest
     {
         PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, cards);
         PlayerPrefs.SetInt("unlockLevel", buttons);
-        Start(level);
+        StartLevel(level);
         Rescue();
         Wait(2);
         Assert.True(Active("LevelCompleteDialogue") && GameConstants.levelComplete);
@@ -138,7 +126,7 @@ public class LevelRuleTests : GameTest
     [Fact]
     public void NextAfterTheLastLevelOpensTheMenusLevelSelection()
     {
-        Start(GameConstants.TotalLevels - 1);
+        StartLevel(GameConstants.TotalLevels - 1);
         Rescue();
         Wait(2);
         Click("LevelCompleteDialogue", "NextClicked");
@@ -154,7 +142,7 @@ public class LevelRuleTests : GameTest
     [InlineData("HomeClicked", "Main_Menu")]
     public void FailOffersRestartAndHome(string button, string scene)
     {
-        Start(5);
+        StartLevel(5);
         Move("Robot", 0, 0, 20);
         Wait(5.1f);
         Assert.True(Active("LevelFailDialogue"));
@@ -174,7 +162,7 @@ public class LevelRuleTests : GameTest
     [InlineData(5, "", true)]
     public void TrafficThinsPerLevelFiveSecondsAfterStart(int level, string carsOff, bool civilians)
     {
-        Start(level);
+        StartLevel(level);
         Wait(4.8f);
         Assert.True(Active("TrafficCar2"));
         Wait(0.2f);

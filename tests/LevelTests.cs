@@ -28,8 +28,6 @@ public class LevelTests : GameTest
 
     internal static float Health => Get<Image>("HealthBar").fillAmount;
 
-    internal static void Move(string name, float x, float y, float z) => Find(name).transform.position = new Vector3(x, y, z);
-
     internal static int Count(string name) => Loop.Objects.Count(o => o.name == name);
 
     /// <summary>Fires a rocket at the nearest enemy and waits for it to land.</summary>

@@ -32,10 +32,7 @@ public class MenuTests : GameTest
     [InlineData(5, false, true)]
     public void PlayLevelStartsTheLevelInItsForm(int level, bool jet, bool controlsAtOnce)
     {
-        GameConstants.PlayLevel = true;
-        GameConstants.currentLevel = level;
-        PlayerPrefs.SetInt("Selected_level", level + 1);
-        Load("Level1");
+        StartLevel(level, false);
         Wait(0.1f);
         Assert.False(Active("MainMenu"));
         Assert.True(Active("GameplayUI"));

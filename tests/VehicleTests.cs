@@ -7,17 +7,6 @@ using Xunit;
 /// <summary>The jet, submarine and truck jobs through the Level1 scene and its variants, then the rules they rest on.</summary>
 public class VehicleTests : GameTest
 {
-    /// <summary>Starts level n by the shortcut and closes its objective dialogue.</summary>
-    static void Play(int level)
-    {
-        GameConstants.PlayLevel = true;
-        GameConstants.currentLevel = level;
-        PlayerPrefs.SetInt("Selected_level", level + 1);
-        Load("Level1");
-        Click("ObjectiveDialogue", "OkButtonClicked");
-        Wait(0.1f);
-    }
-
     /// <summary>Starts a variant scene on level 4, which has no opening cutscene to pause it again.</summary>
     static void Start(string scene)
     {
@@ -29,12 +18,10 @@ public class VehicleTests : GameTest
 
     static float Speed => Get<FlightSystem>("Jet").Speed;
 
-    static void Place(string name, float x, float y, float z) => Find(name).transform.position = new Vector3(x, y, z);
-
     [Fact]
     public void RobotTurnsIntoTheJetAndBack()
     {
-        Play(4);
+        StartLevel(4);
         Click("JetButton", "ConverToJet");
         Assert.False(Active("Robot"));
         Assert.True(Get<Animation>("RobotToJet").isPlaying);
@@ -62,7 +49,7 @@ public class VehicleTests : GameTest
     [Fact]
     public void SwitchButtonsTurnTheRobotIntoSubmarineModeAndBack()
     {
-        Play(4);
+        StartLevel(4);
         Click("SwitchToJetButton", "SwitchToJetClicked");
         Assert.False(Active("Robot") || Active("JetButton"));
         Wait(1.1f);
@@ -81,7 +68,7 @@ public class VehicleTests : GameTest
     [Fact]
     public void BoostSpeedsTheJetUpWithItsEffectsAndReleaseSettlesAt60()
     {
-        Play(1);
+        StartLevel(1);
         var aberration = Get<PostProcessingBehaviour>("JetCamera").profile.chromaticAberration;
         Click("BoostButton", "BoostPressed");
         Assert.Equal(150, Speed);
@@ -95,13 +82,13 @@ public class VehicleTests : GameTest
     [Fact]
     public void JetLevelFliesFiresAndCountsAPlaneShotDown()
     {
-        Play(1);
+        StartLevel(1);
         Assert.True(Active("Jet") && Active("JetControls"));
         Wait(6.8f);
         Assert.Equal(10, Speed);
         Wait(0.2f);
         Assert.Equal(60, Speed);
-        Place("Jet", 0, 50, 130);
+        Move("Jet", 0, 50, 130);
         Click("JetRocketButton", "RocketButton", "false");
         Assert.True(Active("Rocket(Clone)"));
         Wait(1.5f);
@@ -113,8 +100,8 @@ public class VehicleTests : GameTest
     [Fact]
     public void BulletsSpeedUpToTheirMaxAndExpire()
     {
-        Play(1);
-        Place("Jet", 50, 50, 0);
+        StartLevel(1);
+        Move("Jet", 50, 50, 0);
         Click("BulletButton", "BulletButton", "false");
         var bullet = Get<MoverBullet>("Bullet(Clone)");
         Wait(1);
@@ -131,8 +118,8 @@ public class VehicleTests : GameTest
     [InlineData("Airport", -200, 0, 270)]
     public void CrashingIntoTheCityOrTheAirportKillsTheJet(string obstacle, float x, float y, float z)
     {
-        Play(1);
-        Place("Jet", x, y, z);
+        StartLevel(1);
+        Move("Jet", x, y, z);
         Wait(0.5f);
         Assert.Null(Find("Jet"));
         Assert.True(Printed("[audio] play jet_hit"));
@@ -143,7 +130,7 @@ public class VehicleTests : GameTest
     [Fact]
     public void SwitchCameraCyclesTheCockpitCamerasPlayerManagerRegistered()
     {
-        Play(1);
+        StartLevel(1);
         var seen = new bool[3];
         for (int i = 0; i < 3; i++)
         {
@@ -156,7 +143,7 @@ public class VehicleTests : GameTest
     [Fact]
     public void CockpitIndicatorDrawsCrosshairEnemyMarkersHorizonAndSpeed()
     {
-        Play(1);
+        StartLevel(1);
         Wait(0.1f);
         string gui = string.Join("\n", Loop.GuiLines);
         Assert.Contains("texture crosshair", gui);
@@ -188,7 +175,7 @@ public class VehicleTests : GameTest
     public void SubmarineMovesAndTurnsOnlyUnderWater(float height, bool moves)
     {
         Start("SubmarineLevel");
-        Place("Submarine", 0, height, 500);
+        Move("Submarine", 0, height, 500);
         Loop.HoldAxis("Vertical", -1);
         Loop.HoldAxis("Horizontal", -1);
         Wait(0.5f);
@@ -232,10 +219,10 @@ public class VehicleTests : GameTest
     {
         Start("SubmarineLevel");
         Assert.False(Get<Animator>("SubRocketButton").enabled);
-        Place("Submarine", 0, 100, 560);
+        Move("Submarine", 0, 100, 560);
         Wait(0.1f);
         Assert.True(Get<Animator>("SubRocketButton").enabled);
-        Place("Submarine", 0, 100, 500);
+        Move("Submarine", 0, 100, 500);
         Wait(0.1f);
         Assert.False(Get<Animator>("SubRocketButton").enabled);
     }
@@ -250,7 +237,7 @@ public class VehicleTests : GameTest
         Assert.Equal(0.75f, Get<Image>("HealthBar").fillAmount, 3);
         if (parked)
         {
-            Place("Submarine", 100, 0, 40);
+            Move("Submarine", 100, 0, 40);
             Wait(2.9f);
             Assert.False(Active("LevelCompleteDialogue") || Active("Controls"));
             Wait(0.2f);
