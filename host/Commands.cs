@@ -49,9 +49,14 @@ namespace Host
 
         static GameObject Find(string name) => Loop.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
-        /// <summary>Calls a public method of a script on the named object, or of the script its button points at.</summary>
+        /// <summary>Calls a public method of a script on the named object, or of the script its button points at; never the store's purchase answers.</summary>
         public static void Click(string objectName, string method, string arg = null)
         {
+            if (typeof(IGSSInAppPurchases).GetMethod(method) != null)
+            {
+                Console.WriteLine($"click refused: {method} is the store's answer, not a button");
+                return;
+            }
             GameObject go = Find(objectName);
             if (go == null)
             {

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the menu jobs rest on: rate-us cadence, routing order, unlock checks, saved purchases, the shared sound manager.</summary>
+/// <summary>The rules the menu jobs rest on: rate-us cadence, routing order, unlock checks, purchases only through the store, the shared sound manager.</summary>
 public class MenuRuleTests : GameTest
 {
     /// <summary>Quits and starts the host again: settings saved to the file and read back, the world new.</summary>
@@ -52,20 +52,22 @@ public class MenuRuleTests : GameTest
     }
 
     [Fact]
-    public void SavedPurchasesHideTheMainMenuButtons()
+    public void UnlockAllButtonHidesOnceEveryLevelIsOpen()
     {
-        PlayerPrefs.SetInt(MyPlayerPrefs.removeAds, 1);
-        PlayerPrefs.SetInt("isUnlocked", 1);
-        Load("Main_Menu");
-        Assert.False(Active("RemoveAdsButton") || Active("UnlockAllButton"));
-
-        Restart("Main_Menu");
-        PlayerPrefs.SetInt("isUnlocked", 0);
         PlayerPrefs.SetInt("unlockLevel", 16);
-        Restart("Main_Menu");
+        Load("Main_Menu");
         Assert.True(Active("UnlockAllButton"));
         Click("PlayButton", "playButton");
         Assert.False(Find("UnlockAllButton").activeSelf);
+    }
+
+    [Fact]
+    public void HostClickCannotAnswerForTheStore()
+    {
+        Load("Main_Menu");
+        Click("MenuCanvas", "PurchaseSuccessful", "remove_ads");
+        Assert.False(PlayerPrefs.HasKey(MyPlayerPrefs.removeAds));
+        Assert.True(Active("RemoveAdsButton"));
     }
 
     [Fact]

@@ -204,6 +204,7 @@ public class MenuTests : GameTest
 
         Click("StoreBackButton", "BackButtonClicked");
         Wait(0.1f);
+        Assert.Equal("GamePlayBackUp 2", Loop.ActiveScene);
         Click("StoreButton", "StoreClicked");
         Assert.True(Active("StoreRemoveAdsButton"));
         Assert.False(Active("DoubleTimeButton") || Active("DoubleStaminaButton") || Active("DoubleHealthButton"));
@@ -224,18 +225,6 @@ public class MenuTests : GameTest
         Load("Main_Menu");
         Assert.False(Active("RemoveAdsButton") || Active("UnlockAllButton"));
         Assert.True(Printed("[ads] banner not shown: ads removed"));
-    }
-
-    [Fact]
-    public void StoreHidesWhatWasBoughtAndBackLoadsTheBackUpScene()
-    {
-        PlayerPrefs.SetInt(MyPlayerPrefs.doubleStamina, 1);
-        Load("Level1");
-        Click("StoreButton", "StoreClicked");
-        Assert.False(Active("DoubleStaminaButton"));
-        Assert.True(Active("DoubleTimeButton") && Active("DoubleHealthButton") && Active("StoreRemoveAdsButton"));
-        Click("StoreBackButton", "BackButtonClicked");
-        Assert.Equal("GamePlayBackUp 2", Loop.ActiveScene);
     }
 
     [Fact]

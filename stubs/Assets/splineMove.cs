@@ -11,7 +11,6 @@ namespace SWS
         public bool onStart;
         int next = -1;
         bool paused;
-        float resumeAt;
 
         /// <summary>Places the object on the first waypoint and sets off along the path.</summary>
         public void StartMove()
@@ -29,18 +28,13 @@ namespace SWS
 
         public void Stop() => next = -1;
 
-        /// <summary>Holds still for the given seconds; 0 holds until Resume.</summary>
-        public void Pause(float seconds)
-        {
-            paused = true;
-            resumeAt = seconds > 0 ? Time.time + seconds : 0;
-        }
+        /// <summary>Holds still until Resume (the game only pauses with 0 seconds).</summary>
+        public void Pause(float seconds) => paused = true;
 
         public void Resume() => paused = false;
 
         void Update()
         {
-            if (paused && resumeAt > 0 && Time.time >= resumeAt) paused = false;
             if (paused || next < 0 || next >= waypoints.Length) return;
             Vector3 target = waypoints[next].position;
             Vector3 position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);

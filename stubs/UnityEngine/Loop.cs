@@ -256,7 +256,7 @@ namespace UnityEngine
             try
             {
                 object result = m.Invoke(b, args);
-                if (name == "Start" && result is IEnumerator e) StartCoroutine((MonoBehaviour)b, e, null);
+                if (name == "Start" && result is IEnumerator e) StartCoroutine((MonoBehaviour)b, e);
                 return result;
             }
             catch (TargetInvocationException e)
@@ -287,7 +287,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
@@ -295,7 +295,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             c.stack.Push(routine);
             Advance(c);
             if (!c.done) coroutines.Add(c);

@@ -35,7 +35,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Loop.Clone(original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = (T)Loop.Clone(original, position, rotation);
@@ -153,7 +152,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => Loop.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Loop.StartCoroutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName)
         {
@@ -163,11 +162,10 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
                 return null;
             }
-            return Loop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            return Loop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
 
         public void StopCoroutine(IEnumerator routine) => Loop.StopCoroutines(this, c => c.routine == routine);
-        public void StopCoroutine(string methodName) => Loop.StopCoroutines(this, c => c.method == methodName);
         public void StopCoroutine(Coroutine routine) => Loop.StopCoroutines(this, c => c == routine);
 
         public void Invoke(string methodName, float time) => StartCoroutine(Invoked(methodName, time));
@@ -190,7 +188,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal double until;
@@ -206,7 +203,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -100,7 +100,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider ? collider.transform : null;
     }
@@ -184,7 +183,7 @@ namespace UnityEngine
                 }
                 if (miss || enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { collider = c, point = start + d * enter, distance = d.magnitude * enter };
+                hitInfo = new RaycastHit { collider = c, point = start + d * enter };
             }
             return hitInfo.collider != null;
         }

@@ -41,7 +41,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random generator = new System.Random();
-        public static void InitState(int seed) => generator = new System.Random(seed);
         /// <summary>The maximum is excluded.</summary>
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
         /// <summary>Both ends are included.</summary>
@@ -100,11 +99,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public sealed class AsyncOperation : YieldInstruction { }
 
     /// <summary>Loads happen at the end of the frame: every root object not kept is destroyed, then the scene's builder runs.</summary>
@@ -122,6 +116,5 @@ namespace UnityEngine.SceneManagement
             Loop.RequestLoad(sceneBuildIndex);
             return new AsyncOperation();
         }
-        public static Scene GetActiveScene() => new Scene { name = Loop.ActiveScene };
     }
 }
