@@ -1,4 +1,4 @@
-// The host's commands, read from standard input: click, key, axis, gui, move, wait, show, prefs, quit.
+// The host's commands, read from standard input: click, slide, key, axis, gui, move, wait, show, prefs, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +14,12 @@ namespace Host
         /// <summary>What a button's OnClick points at, where that is a script on another object.</summary>
         public static readonly Dictionary<GameObject, MonoBehaviour> Targets = new Dictionary<GameObject, MonoBehaviour>();
 
+        /// <summary>A button whose OnClick points at another GameObject's SetActive, such as a dialog's close button.</summary>
+        public static readonly Dictionary<GameObject, GameObject> Switches = new Dictionary<GameObject, GameObject>();
+
+        /// <summary>What a slider's OnValueChanged calls on the script in Targets.</summary>
+        public static readonly Dictionary<GameObject, string> OnValueChanged = new Dictionary<GameObject, string>();
+
         /// <summary>Runs one command line; false on quit.</summary>
         public static bool Run(string line)
         {
@@ -25,6 +31,7 @@ namespace Host
                 switch (w[0])
                 {
                     case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+                    case "slide": Slide(w[1], Number(w[2])); break;
                     case "key": Loop.PressKey(Enum.Parse<KeyCode>(w[1])); Loop.Step(); break;
                     case "axis": Loop.HoldAxis(w[1], Number(w[2])); break;
                     case "gui": Loop.ClickGui(line.Trim().Substring(4)); Loop.Step(); break;
@@ -77,7 +84,26 @@ namespace Host
                 Loop.Settle();
                 return;
             }
+            if (method == "SetActive" && Switches.TryGetValue(go, out GameObject switched))
+            {
+                switched.SetActive(bool.Parse(arg));
+                Loop.Settle();
+                return;
+            }
             Console.WriteLine($"click refused: {objectName} has no method {method}");
+        }
+
+        /// <summary>Drags a slider: sets its value, then calls what its OnValueChanged points at.</summary>
+        public static void Slide(string objectName, float value)
+        {
+            GameObject go = Find(objectName);
+            if (go == null || !OnValueChanged.TryGetValue(go, out string method))
+            {
+                Console.WriteLine($"slide refused: no active slider {objectName}");
+                return;
+            }
+            go.GetComponent<Slider>().value = value;
+            Click(objectName, method);
         }
 
         static void Show(string name)
@@ -111,7 +137,11 @@ namespace Host
                 else if (c is Slider slider) parts.Add($"value {slider.value:0.00}");
                 else if (c is Button button && !button.interactable) parts.Add("(locked)");
                 else if (c is TrailRenderer trail) parts.Add($"trail {trail.time:0.00}");
-                else if (c is Renderer renderer && !renderer.enabled) parts.Add("(hidden)");
+                else if (c is Renderer renderer)
+                {
+                    if (!renderer.enabled) parts.Add("(hidden)");
+                    foreach (Material m in renderer.sharedMaterials) if (m.mainTexture) parts.Add("texture " + m.mainTexture.name);
+                }
                 else if (c is Animator animator && animator.enabled) parts.Add("(animating)");
                 else if (c is FlightSystem flight) parts.Add($"speed {flight.Speed:0}");
                 else if (c is Rigidbody body && !body.isKinematic && body.velocity != Vector3.zero) parts.Add($"velocity {body.velocity}");

@@ -44,7 +44,7 @@ namespace Host
         static void Level1(string variant)
         {
             if (variant != null) GameConstants.PlayLevel = true;
-            SoundManagerObject();
+            SoundManagerObject().mm.playOnAwake = true;
 
             // Prefabs: assets, kept out of the scene under an inactive holder.
             GameObject prefabs = Obj("[Prefabs]", null, false);
@@ -180,6 +180,9 @@ namespace Host
             }
             var persons = gpm.personSwitchingHandler = Add<PersonSwitchingHandler>(gpmObject);
             Fill(gpm, gpmObject);
+            Add<SkinnedMeshRenderer>(robot, r => r.sharedMaterials = new[] { gpm.robotHat, gpm.robotBody });
+            Add<SkinnedMeshRenderer>(jet.transform.GetChild(7).gameObject, r => r.sharedMaterials = new[] { gpm.wings });
+            foreach (GameObject model in new[] { gpm.robotToJet, gpm.jetToRobot }) Add<SkinnedMeshRenderer>(model, r => r.sharedMaterials = new[] { gpm.transformationMat });
 
             // The level handler, whose children are the level models in level order.
             GameObject handlerObject = gm.levelHandler = Obj("LevelHandler", null, false);
@@ -237,6 +240,8 @@ namespace Host
             menu.settingsDialogue = Obj("SettingsDialogue", canvas, false);
             Add<Testing>(Button("SoundTestButton", menu.settingsDialogue, null));
             menu.rateUsDialogue = Obj("RateUsDialogue", canvas, false);
+            foreach (GameObject dialogue in new[] { menu.aboutUsDialogue, menu.settingsDialogue, menu.rateUsDialogue })
+                Commands.Switches[Button(dialogue.name.Replace("Dialogue", "CloseButton"), dialogue, null)] = dialogue;
             GameObject intro = Obj("MenuIntro", main);
             Add<MainMenuLive>(intro, l =>
             {
@@ -312,7 +317,7 @@ namespace Host
             Add<FlightOnHit>(jet, f => { f.SoundOnHit = new[] { new AudioClip("jet_hit") }; f.Damage = 100; });
             Add<WorldRecenter>(jet);
             string[] children = { "JetModel", "CockpitCamera1", "CockpitCamera2", "Trail", "Flare", "Boost", "Engine", "Wings", "Lights", "EndShotCamera" };
-            foreach (string name in children) Obj(name, jet, name == "JetModel" || name == "Trail" || name == "Boost");
+            foreach (string name in children) Obj(name, jet, name == "JetModel" || name == "Trail" || name == "Boost" || name == "Wings");
             Add<TrailRenderer>(jet.transform.GetChild(3).gameObject, t => t.time = 0.3f);
             Add<TrailEffectManager>(jet.transform.GetChild(3).gameObject);
             Obj("BoostEffect", jet.transform.GetChild(5).gameObject, false);

@@ -65,6 +65,8 @@ namespace Host
             menu.SettingsDialogue = Obj("SettingsDialogue", canvas, false);
             menu.musicSlider = Add<Slider>(Button("MusicSlider", menu.SettingsDialogue, menu));
             menu.soundSlider = Add<Slider>(Button("SoundSlider", menu.SettingsDialogue, menu));
+            Commands.OnValueChanged[menu.musicSlider.gameObject] = "MusicSliderValueChanged";
+            Commands.OnValueChanged[menu.soundSlider.gameObject] = "SoundSliderValueChanged";
             Button("SettingsCross", menu.SettingsDialogue, menu);
             menu.AboutUsDialogue = Obj("AboutUsDialogue", canvas, false);
             Button("AboutCross", menu.AboutUsDialogue, menu);

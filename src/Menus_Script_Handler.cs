@@ -52,6 +52,7 @@ public class Menus_Script_Handler : MonoBehaviour,IGSSInAppPurchases
 			unlockAllButton.SetActive(false);
 		}
         showMainMenuAds();
+        soundManager.PlayMainMenuMusic();
         // When returning from gameplay with this marker, the menu goes straight to level
         // selection. The marker is consumed and the next main-menu ad is armed.
         if (PlayerPrefs.GetString("Coming_From_GP").Equals("Yes"))
@@ -63,7 +64,6 @@ public class Menus_Script_Handler : MonoBehaviour,IGSSInAppPurchases
         }
         musicSlider.value = soundManager.musicValue;
         soundSlider.value = soundManager.soundValue;
-        soundManager.PlayMainMenuMusic();
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ public class MenuTests : GameTest
         Load("Level1");
         Assert.True(Active("MainMenu"));
         Assert.False(Active("GameplayUI"));
+        Assert.True(SoundManager.instance.mm.isPlaying);
         Wait(4.9f);
         Assert.False(Printed("[ads] banner shown"));
         Wait(0.2f);
@@ -61,13 +62,15 @@ public class MenuTests : GameTest
         Click("SettingsButton", "SettingsClicked");
         Click("StoreButton", "StoreClicked");
         Assert.True(Active("AboutUsDialogue") && Active("SettingsDialogue") && Active("Store"));
+        Click("AboutUsCloseButton", "SetActive", "false");
+        Click("SettingsCloseButton", "SetActive", "false");
+        Assert.False(Active("AboutUsDialogue") || Active("SettingsDialogue"));
         Click("MoreGamesButton", "MoreGamesClicked");
         Assert.True(Printed("[url] https://play.google.com/store/apps/developer"));
         Click("ExitButton", "ExitButtonClicked");
         Assert.True(Printed("[ads] exit ad shown"));
 
         Loop.Log.Clear();
-        SoundManager.instance.mm.Play();
         Click("PlayButton", "PlayButtonClicked");
         Assert.True(Printed("[audio] play buttonClickSound volume 0.80"));
         Assert.False(SoundManager.instance.mm.isPlaying);
@@ -136,9 +139,7 @@ public class MenuTests : GameTest
         Wait(0.1f);
         Assert.True(Active("GameplayUI") && Active("Robot"));
         Assert.Equal(Scenes.Levels[5].objective, Get<Text>("ObjectiveText").text);
-        var gpm = Get<GamePlayManager>("GamePlayManager");
-        Assert.Equal("robot2_hat", gpm.robotHat.mainTexture.name);
-        Assert.Equal("robot2_body", gpm.robotBody.mainTexture.name);
+        Assert.Equal(new[] { "robot2_hat", "robot2_body" }, Get<Renderer>("Robot").sharedMaterials.Select(m => m.mainTexture.name));
     }
 
     [Fact]
@@ -249,10 +250,8 @@ public class MenuTests : GameTest
         Assert.Equal(0.8f, Get<Slider>("SoundSlider").value);
 
         Click("SettingsButton", "SettingsPressed");
-        Get<Slider>("SoundSlider").value = 0.5f;
-        Click("SoundSlider", "SoundSliderValueChanged");
-        Get<Slider>("MusicSlider").value = 0.4f;
-        Click("MusicSlider", "MusicSliderValueChanged");
+        Commands.Slide("SoundSlider", 0.5f);
+        Commands.Slide("MusicSlider", 0.4f);
         Assert.Equal(0.5f, PlayerPrefs.GetFloat(MyPlayerPrefs.fxValue, 0));
         Assert.Equal(0.4f, PlayerPrefs.GetFloat(MyPlayerPrefs.musicValue, 0));
         Click("SettingsCross", "crossBtn");
@@ -318,6 +317,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetString("Coming_From_GP", "Yes");
         Load("Main_Menu");
         Assert.True(Active("LevelSelection"));
+        Assert.False(SoundManager.instance.MainMenuMusic.isPlaying);
         Assert.False(PlayerPrefs.HasKey("Coming_From_GP"));
         Click("BackButton", "backButton");
         Assert.True(Active("MainMenuScreen"));

@@ -4,6 +4,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
+        public Material[] sharedMaterials = new Material[0];
     }
 
     public class MeshRenderer : Renderer { }
