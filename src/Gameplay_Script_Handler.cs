@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Tagged "GSH": lets the truck level's timer and parking spot open the level's end dialogues.
+/// Tagged "GSH": lets the truck level's timer and parking spot open the level's end dialogues,
+/// only while the level has not yet ended.
 /// </summary>
 public class Gameplay_Script_Handler : MonoBehaviour
 {
@@ -9,11 +10,17 @@ public class Gameplay_Script_Handler : MonoBehaviour
 
     public void level_complete_dailoug()
     {
-        gpUiManager.ShowLevelCompleteDialogue();
+        if (!GameConstants.levelFailed && !GameConstants.levelComplete)
+        {
+            gpUiManager.ShowLevelCompleteDialogue();
+        }
     }
 
     public void level_fail_dailoug()
     {
-        gpUiManager.ShowLevelFailDialogue();
+        if (!GameConstants.levelFailed && !GameConstants.levelComplete)
+        {
+            gpUiManager.ShowLevelFailDialogue();
+        }
     }
 }

@@ -267,6 +267,8 @@ public class VehicleTests : GameTest
         Assert.False(Active("LevelCompleteDialogue"));
         Wait(0.2f);
         Assert.True(Active("LevelCompleteDialogue"));
+        Wait(60);
+        Assert.False(Active("LevelFailDialogue"));
     }
 
     [Fact]
@@ -280,5 +282,9 @@ public class VehicleTests : GameTest
         Assert.False(Active("LevelFailDialogue"));
         Wait(1);
         Assert.True(Active("LevelFailDialogue"));
+        Loop.HoldAxis("Vertical", 1);
+        Wait(7);
+        Assert.True(Get<ParkedScript>("ParkingSpot").Completed);
+        Assert.False(Active("LevelCompleteDialogue") || PlayerPrefs.HasKey("unlockLevel"));
     }
 }
