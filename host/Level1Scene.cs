@@ -212,7 +212,7 @@ namespace Host
             GameObject environment = gm.Environment = Obj("Environment", null, false);
             Box(Obj("Building", environment, new Vector3(200, 50, 300), true, "Scene"), 20);
             Box(Obj("Airport", environment, new Vector3(-200, 0, 300), true, "Airport"), 50);
-            GameObject tutorialShow = Obj("TutorialShow", environment, new Vector3(100, 0, 20));
+            GameObject tutorialShow = Obj("TutorialShow", environment, new Vector3(90, 0, 15));
             Box(tutorialShow, 6, true);
             Add<Tutorial_Show_Enabler>(tutorialShow, t => { t.car = levels.Truck; t.transformButton = gpm.jetButton; });
             Box(Obj("InRangeZone", environment, new Vector3(0, 100, 560), true, "InRange"), 40, true);

@@ -179,8 +179,14 @@ public class LevelRuleTests : GameTest
         Load("TruckLevel");
         Click("ObjectiveDialogue", "OkButtonClicked");
         Assert.Equal(shown, Active("TutorialShow"));
-        Move("Truck", 100, 0, 18);
+        Loop.HoldAxis("Vertical", 1);
+        Loop.HoldAxis("Horizontal", -1);
+        Wait(1.5f);
+        Loop.HoldAxis("Horizontal", 0);
+        Wait(1);
+        Vector3 at = Find("Truck").transform.position;
         Wait(0.1f);
+        Assert.Equal(shown, Find("Truck").transform.position == at);
         Assert.Equal(shown, Get<Rigidbody>("Truck").isKinematic);
         Assert.Equal(shown, Find("JetButton").GetComponent<Animator>().enabled);
     }
