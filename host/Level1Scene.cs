@@ -157,7 +157,8 @@ namespace Host
             gpm.jetControls = ui.jetControls;
             gpm.jetButton = gm.convertToJetButton = Button("JetButton", ui.robotControls, gpm);
             Add<Animator>(gpm.jetButton, a => a.enabled = false);
-            gpm.robotButton = gm.convertToRobotButton = Button("RobotButton", ui.jetControls, gpm);
+            // On the submarine level the robot button sits on the HUD, shown when the submarine surfaces.
+            gpm.robotButton = gm.convertToRobotButton = Button("RobotButton", variant == "Submarine" ? hud : ui.jetControls, gpm, variant != "Submarine");
             gpm.boostButton = Button("BoostButton", ui.jetControls, ui);
             var pilot = jet.GetComponent<PlayerController>();
             foreach (string name in new[] { "BulletButton", "JetRocketButton", "SwitchCameraButton" }) Button(name, ui.jetControls, pilot);
@@ -197,11 +198,15 @@ namespace Host
             levels.TruckPosition = zee.TruckPosition = Obj("TruckStart", null, new Vector3(100, 0, 0)).transform;
             levels.RCC_Cam = zee.RCC_Cam = Obj("CarCamera", null, false);
             Add<Camera>(levels.RCC_Cam);
-            levels.Submarine = zee.Submarine = Submarine(gpm, joystick, hud, variant == "Submarine");
+            // The submarine and its camera under one parent, as the jet's; on the submarine level they are GamePlayManager's vehicle.
+            GameObject subParent = Obj("SubmarineParent");
+            levels.Submarine = zee.Submarine = Submarine(subParent, gpm, joystick, hud, variant == "Submarine");
             levels.SubmarinePos = zee.SubmarinePos = Obj("SubmarineStart", null, new Vector3(0, 100, 500)).transform;
-            levels.Sub_Camera = zee.Sub_Camera = Obj("SubmarineCamera", null, false);
+            levels.Sub_Camera = zee.Sub_Camera = Obj("SubmarineCamera", subParent, false);
             Add<Camera>(levels.Sub_Camera);
             Add<SmoothFollow>(levels.Sub_Camera);
+            Add<ShakeCamera>(levels.Sub_Camera);
+            if (variant == "Submarine") (gpm.jet, gpm.jetcam, gpm.jetParent) = (levels.Submarine, levels.Sub_Camera, subParent);
             levels.TruckLevel = zee.TruckLevel = variant == "Truck";
             levels.SubmarinLevel = zee.SubmarinLevel = variant == "Submarine";
             for (int i = 0; i < Levels.Length; i++) LevelModel(handlerObject, i, robot, persons, explosion, black);
@@ -524,9 +529,9 @@ namespace Host
             return truck;
         }
 
-        static GameObject Submarine(GamePlayManager gpm, CnControls.SimpleJoystick joystick, GameObject hud, bool buttons)
+        static GameObject Submarine(GameObject parent, GamePlayManager gpm, CnControls.SimpleJoystick joystick, GameObject hud, bool buttons)
         {
-            GameObject sub = Obj("Submarine", null, false, "Submarine");
+            GameObject sub = Obj("Submarine", parent, false, "Submarine");
             var body = Add<Rigidbody>(sub, r => r.useGravity = false);
             Box(sub, 4);
             var controller = Add<SubmarineController>(sub);

@@ -185,7 +185,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void SubmarineRisesTo167ShowingTheRobotButtonAndDivesHidingIt()
+    public void SubmarineRisesTo167ShowingTheRobotButtonDivesHidingItAndTurnsIntoTheRobotAtTheTop()
     {
         Start("SubmarineLevel");
         Click("UpButton", "UpBtnPressed");
@@ -199,6 +199,16 @@ public class VehicleTests : GameTest
         Wait(1);
         Assert.InRange(Find("Submarine").transform.position.y, 157, 157.3f);
         Assert.False(Find("RobotButton").activeSelf);
+        Click("DownButton", "DownBtnReleased");
+        Click("UpButton", "UpBtnPressed");
+        Wait(1.1f);
+        Click("RobotButton", "ConverToSubmarineRobot");
+        Assert.False(Active("Submarine") || Active("SubmarineCamera"));
+        Wait(1.1f);
+        Assert.Equal(new Vector3(0, 0, 30), Find("Robot").transform.position);
+        Click("SwitchToJetButton", "SwitchToJetClicked");
+        Wait(1.1f);
+        Assert.True(Active("Submarine") && Active("SubmarineCamera"));
     }
 
     [Fact]
