@@ -29,7 +29,7 @@ namespace Host
             (2, "Rescue the hiker from the hills.", 0, 0),
             (2, "Rescue both people from the collapsed house.", 0, 0),
             (2, "Rescue both people from the burning car.", 0, 0),
-            (2, "Contract: rescue both hostages.", 0, 0),
+            (1, "Contract: beat the robot gang, wave after wave.", 3, 0),
             (1, "Contract: hold off the waves of criminals.", 3, 0),
         };
 
@@ -37,7 +37,7 @@ namespace Host
         static readonly (int level, string prefix)[] Persons =
         {
             (9, "level1"), (1, "level2"), (4, "level3"), (6, "level4"), (2, "level5"), (7, "level6"), (11, "level8"),
-            (12, "level9"), (13, "level13"), (14, "level14"), (15, "level15"), (16, "level16"),
+            (12, "level9"), (13, "level13"), (14, "level14"), (15, "level15"),
         };
 
         /// <summary>The Level1 scene; the variants start their level at once, as that scene opened for the truck or the submarine would.</summary>
@@ -374,8 +374,12 @@ namespace Host
             model.criminalCountFlying = flying;
             model.isFlyingLevel = flying > 0 && !jetLevel;
 
-            GameObject criminals = i == 3 ? Obj("RealCriminals", level, false) : level;
-            for (int k = 0; k < ground; k++) Enemy(criminals, $"Criminal{i}_{k}", new Vector3(-3 + 3 * k, 1, 25 + 5 * k));
+            // A contract level is a robot battle: its enemies stand under an inactive holder and the battle sends out copies, wave after wave.
+            bool battle = i >= GameConstants.TotalLevels;
+            GameObject criminals = i == 3 ? Obj("RealCriminals", level, false) : battle ? Obj("BattleEnemies", level, false) : level;
+            var enemies = new GameObject[ground];
+            for (int k = 0; k < ground; k++) enemies[k] = Enemy(criminals, $"Criminal{i}_{k}", new Vector3(-3 + 3 * k, 1, 25 + 5 * k));
+            if (battle) Add<RobotBattleHandler>(level, b => b.enemies = enemies);
             if (model.isFlyingLevel)
             {
                 model._underWaterEnemies = new GameObject[flying];
@@ -459,7 +463,7 @@ namespace Host
             trios.realCriminals = criminals;
             trios.pickingPosition2 = Obj("PickingPosition2", level, new Vector3(-20, 0, 0), false);
             trios.realCivilian2 = Obj("RealCivilian2", level, false);
-            trios.delayTime = 3;
+            trios.delayTime = 9;
             trios.fadeAmount = 0.1f;
             trios.fadeDelay = 0.05f;
             trios.blackImage = black;

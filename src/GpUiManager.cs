@@ -239,6 +239,7 @@ public class GpUiManager : MonoBehaviour
 
     public void FirePressed(bool pressed)
     {
+        SoundManager.instance.SetMiniGunFiredSound(pressed);
         if (OnFirePressed != null)
         {
             OnFirePressed(pressed);

@@ -10,6 +10,7 @@ public class LauncherMechanics_Handler : MonoBehaviour
     public GameObject missile;
     public Transform launchPoint;
     GameObject target;
+    bool buttonShown;
 
     public delegate void RocketButton(bool show);
     public static event RocketButton SetRocketButton;
@@ -17,10 +18,11 @@ public class LauncherMechanics_Handler : MonoBehaviour
     void Update()
     {
         GameObject nearest = FindTarget();
-        if ((nearest != null) != (target != null) && SetRocketButton != null)
+        if ((nearest != null) != buttonShown && SetRocketButton != null)
         {
             SetRocketButton(nearest != null);
         }
+        buttonShown = nearest != null;
         target = nearest;
     }
 

@@ -68,7 +68,7 @@ public class LevelRuleTests : GameTest
     public void DualLevelGetsItsPickUpPointAndReachingTheKillTargetDoesNotCompleteIt()
     {
         StartLevel(3);
-        Wait(3.5f);
+        Wait(9f);
         Click("ObjectiveDialogue", "OkButtonClicked");
         Move("Robot", 21, 0, 0);
         Wait(0.1f);

@@ -75,8 +75,13 @@ public class LevelTests : GameTest
         Click("FlyButton", "FlyClicked");
         Assert.True(Get<HeroCtrl>("Robot").doFly);
         Assert.Equal("land", Get<Image>("FlyButton").sprite.name);
+        Wait(3.2f);
+        Assert.InRange(Find("Robot").transform.position.y, 19, 19.99f);
+        Wait(0.2f);
+        Assert.Equal(20, Find("Robot").transform.position.y);
         Click("FlyButton", "FlyClicked");
         Assert.False(Get<HeroCtrl>("Robot").doFly);
+        Assert.Equal(0, Find("Robot").transform.position.y);
         Assert.Equal("fly", Get<Image>("FlyButton").sprite.name);
         Assert.True(Active("DustParticles") && Get<ShakeCamera>("RobotCamera").isShakeRunning);
         Wait(0.52f);
@@ -94,6 +99,7 @@ public class LevelTests : GameTest
         Play(5);
         var enemy = Get<CharacterDamage>("Criminal5_1");
         Click("FireButton", "FirePressed", "true");
+        Assert.True(SoundManager.instance.miniGunFireSound.isPlaying);
         Loop.Step();
         Assert.InRange(enemy.hitPoints, 100 - 14, 100 - 6);
         Wait(0.25f);
@@ -102,6 +108,7 @@ public class LevelTests : GameTest
         Assert.True(Get<ShakeCamera>("RobotCamera").isShakeRunning && Get<ParticleSystem>("BulletTracer").emission.enabled);
 
         Click("FireButton", "FirePressed", "false");
+        Assert.False(SoundManager.instance.miniGunFireSound.isPlaying);
         Wait(0.2f);
         float left = enemy.hitPoints;
         Wait(1.1f);
@@ -134,7 +141,7 @@ public class LevelTests : GameTest
         Click("RocketButton", "RocketFireClicked");
         while (Bar != "4/4") Wait(0.02f);
         Wait(1.96f);
-        Assert.False(Active("LevelCompleteDialogue"));
+        Assert.False(Active("LevelCompleteDialogue") || Find("RocketButton").activeSelf);
         Wait(0.06f);
         Assert.True(Active("LevelCompleteDialogue"));
     }
@@ -176,6 +183,27 @@ public class LevelTests : GameTest
         Assert.False(Active("LevelCompleteDialogue"));
         Wait(0.1f);
         Assert.True(Active("LevelCompleteDialogue"));
+    }
+
+    [Fact]
+    public void ContractBattleSendsItsEnemiesBackAfterEachClearedWave()
+    {
+        Play(17);
+        Assert.Equal("0/3", Bar);
+        Move("Robot", 0, 0, 10);
+        Wait(2.1f);
+        for (int wave = 0; wave < 2; wave++)
+        {
+            Rocket();
+            Rocket();
+            float hurt = Health;
+            Rocket();
+            Assert.Equal(hurt + 0.1f, Health, 3);
+            Assert.True(Active("ObjectiveDialogue"));
+            Assert.Equal(new Vector3(3, 1, 35), Find("Criminal17_2(Clone)").transform.position);
+            Assert.Equal("0/3", Bar);
+            Click("ObjectiveDialogue", "OkButtonClicked");
+        }
     }
 
     [Fact]
@@ -235,8 +263,9 @@ public class LevelTests : GameTest
     public void TriosCutsceneShowsTheCivilianAndShowCriminalsMovesThePickUpInTheDark()
     {
         Play(3);
+        Wait(8.8f);
         Assert.True(Active("CutsceneCamera3") && Active("DummyCriminals"));
-        Wait(3.6f);
+        Wait(0.3f);
         Assert.True(Active("RealCivilian") && Active("PickUpPoint3") && Active("ObjectiveDialogue"));
         Assert.False(Active("CutsceneCamera3") || Active("DummyCriminals"));
         Click("ObjectiveDialogue", "OkButtonClicked");
@@ -282,11 +311,12 @@ public class LevelTests : GameTest
         Assert.True(Active("TouchPadHint"));
         Wait(6);
         Click("TutorialFlyButton", "FlyButtonClicked");
+        Click("FlyButton", "FlyClicked");
         Assert.True(Active("PointerToFly"));
         Wait(12);
         Assert.True(Active("TutorialMapPoint") && Active("FinalPoint"));
-        Move("Robot", 0, 20, 60);
-        Wait(0.1f);
+        Loop.HoldAxis("Vertical", 1);
+        Wait(9.6f);
         Assert.Equal("Press the fly button to land.", Get<Text>("TutorialText").text);
         Click("TutorialFlyButton", "FlyButtonClicked");
         Wait(4.1f);

@@ -17,13 +17,22 @@ public class HeroCtrl : MonoBehaviour
     public bool doCombat;
     /// <summary>Seconds from the start of the pick-up to the person being in hand.</summary>
     public float pickUpTime = 1f;
+    /// <summary>Height above the take-off point that flying climbs to.</summary>
+    public float flyingHeight = 20f;
     bool combatHeld;
+    float takeOffY;
 
     void Update()
     {
         h = Input.GetAxis("Horizontal");
         v = Input.GetAxis("Vertical");
         transform.Translate(new Vector3(h, 0, v) * MoveSpeed * Time.deltaTime);
+        if (doFly)
+        {
+            Vector3 position = transform.position;
+            position.y = System.Math.Min(position.y + MoveSpeed * Time.deltaTime, takeOffY + flyingHeight);
+            transform.position = position;
+        }
         if (doCombat && !combatHeld)
         {
             Animator animator = GetComponentInChildren<Animator>();
@@ -34,13 +43,19 @@ public class HeroCtrl : MonoBehaviour
 
     public bool PlayerState() => doFly;
 
-    public void StartFlying() => doFly = true;
+    /// <summary>Takes off: while doFly the robot climbs at its move speed to flyingHeight above here.</summary>
+    public void StartFlying()
+    {
+        takeOffY = transform.position.y;
+        doFly = true;
+    }
 
-    /// <summary>Lands when flying: raises RobotFlyingStopped and sends Landed to this object.</summary>
+    /// <summary>Lands when flying, back on the take-off height: raises RobotFlyingStopped and sends Landed to this object.</summary>
     public void StopFlying()
     {
         if (!doFly) return;
         doFly = false;
+        transform.position = new Vector3(transform.position.x, takeOffY, transform.position.z);
         RobotFlyingStopped?.Invoke();
         SendMessage("Landed");
     }
