@@ -20,7 +20,7 @@ namespace Host
             Loop.Register("Samples", -1, Samples);
         }
 
-        /// <summary>The sound manager, kept across loads by its first instance: music and effect sources with named clips.</summary>
+        /// <summary>The sound manager, kept across loads by its first instance: music and effect sources with named clips; the music and the minigun loop.</summary>
         static SoundManager SoundManagerObject()
         {
             GameObject go = Obj("SoundManager");
@@ -30,7 +30,7 @@ namespace Host
             Object.Destroy(sounds.warningBeep.gameObject);
             Object.Destroy(sounds.robotDeath.gameObject);
             sounds.warningBeep = sounds.robotDeath = null;
-            foreach (AudioSource music in new[] { sounds.MainMenuMusic, sounds.SSMusic, sounds.gp, sounds.mm, sounds.ss })
+            foreach (AudioSource music in new[] { sounds.MainMenuMusic, sounds.SSMusic, sounds.gp, sounds.mm, sounds.ss, sounds.miniGunFireSound })
                 music.loop = true;
             sounds._warning.length = 0.5f;
             return sounds;
