@@ -303,7 +303,7 @@ public class GamePlayManager : MonoBehaviour
             {
                 GameConstants.isShowingWarning = true;
                 SoundManager.instance.PlayWarningBeepSound(true);
-                StartCoroutine(DisplayWarning());
+                StartCoroutine("DisplayWarning");
 
             }
         
@@ -311,7 +311,8 @@ public class GamePlayManager : MonoBehaviour
     void CancelWarning()
     {
         GameConstants.isShowingWarning = false;
-        StopCoroutine(DisplayWarning());
+        SoundManager.instance.PlayWarningBeepSound(false);
+        StopCoroutine("DisplayWarning");
         SetTexture();
     }
     /// <summary>
@@ -324,7 +325,7 @@ public class GamePlayManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.75f);
             yield return new WaitForSeconds(0.75f);
-            StartCoroutine(DisplayWarning());
+            StartCoroutine("DisplayWarning");
         }
     }
     IEnumerator OffBeepSound(float time)
@@ -748,7 +749,7 @@ public class GamePlayManager : MonoBehaviour
         yield return new WaitForSeconds(timeToTransform);
         myPlayer.transform.localPosition = jetToRobot.transform.localPosition;
         myPlayer.transform.localRotation = jetToRobot.transform.localRotation;
-        myPlayer.transform.localRotation = Quaternion.Euler(0, myPlayer.transform.localRotation.y, myPlayer.transform.localRotation.z);
+        myPlayer.transform.localRotation = Quaternion.Euler(0, myPlayer.transform.localRotation.eulerAngles.y, myPlayer.transform.localRotation.eulerAngles.z);
         playerCam.SetActive(true);
         myPlayer.SetActive(true);
         jetToRobot.SetActive(false);
@@ -784,7 +785,7 @@ public class GamePlayManager : MonoBehaviour
         yield return new WaitForSeconds(timeToTransform);
         myPlayer.transform.localPosition = _playerTransformAfterTransformation.localPosition;
         myPlayer.transform.localRotation = _playerTransformAfterTransformation.localRotation;
-        myPlayer.transform.localRotation = Quaternion.Euler(0, myPlayer.transform.localRotation.y, myPlayer.transform.localRotation.z);
+        myPlayer.transform.localRotation = Quaternion.Euler(0, myPlayer.transform.localRotation.eulerAngles.y, myPlayer.transform.localRotation.eulerAngles.z);
         playerCam.SetActive(true);
         myPlayer.SetActive(true);
         jetToRobot.SetActive(false);

@@ -196,6 +196,7 @@ public class LevelHandler : MonoBehaviour
 
         // The level is chosen by child index of this object, so the child order must match the
         // level numbering, with level 0 as the first child.
+        currentLevel = PlayerPrefs.GetInt("Selected_level", 1) - 1;
         levelModel = transform.GetChild(currentLevel).GetComponent<LevelModel>();
             int crntLvl = GameConstants.currentLevel;
         {

@@ -137,6 +137,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         {
             newTarget = null;
             once = false;
+            StopCoroutine("spawnEmptyBullets");
             firing = false;
             stopping = true;
             miniGun_FrontSideRotator.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
@@ -146,8 +147,8 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     }
 
     /// <summary>
-    /// Self-restarting loop: one shell every 0.1 s while firing is true; the chain ends on the
-    /// first tick after firing goes false.
+    /// Self-restarting loop: one shell every 0.1 s while firing is true; releasing the fire button
+    /// stops the chain.
     /// </summary>
     IEnumerator spawnEmptyBullets()
     {

@@ -33,9 +33,13 @@ public class ParkedScript : MonoBehaviour {
             Completed = true;
             StartCoroutine(Delay_Complete(3));
         }
+        else
+        {
+            return;
+        }
 
-        // Any collider entering, tagged or not, hides the first five sibling markers and disables
-        // this trigger, so the spot fires only once.
+        // The Player or Submarine entering hides the first five sibling markers and disables this
+        // trigger, so the spot fires only once; other colliders leave it as it is.
         gameObject.transform.parent.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
         gameObject.transform.parent.GetChild(1).GetComponent<MeshRenderer>().enabled = false;
         gameObject.transform.parent.GetChild(2).GetComponent<MeshRenderer>().enabled = false;

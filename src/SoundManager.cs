@@ -158,8 +158,8 @@ public class SoundManager : MonoBehaviour {
     {
         if (check == true)
         {
-            // The looping beep source is built on first request only; later true calls with the
-            // source present start nothing, so a paused beep stays paused.
+            // The looping beep source is built on first request only; every true call starts it,
+            // so a paused beep plays again.
             if (warningBeep == null)
             {
                 GameObject WarningBeepDummy = new GameObject();
@@ -170,10 +170,10 @@ public class SoundManager : MonoBehaviour {
                 warningBeep.loop = true;
                 // This effect-like sound follows the music volume, not soundValue.
                 warningBeep.volume = musicValue;
-                warningBeep.Play();
             }
+            warningBeep.Play();
         }
-        else
+        else if (warningBeep)
         {
             warningBeep.Pause();
         }
@@ -244,8 +244,7 @@ public class SoundManager : MonoBehaviour {
     public AudioClip _roboDeath;
     public void PlayRobotDeathSound()
     {
-        // Built once and played on creation; after that, calls find the source set and play
-        // nothing.
+        // Built once, then played on every call.
         if (robotDeath == null)
         {
             GameObject RobotdeathSoundDummy = new GameObject();
@@ -254,8 +253,8 @@ public class SoundManager : MonoBehaviour {
             robotDeath.playOnAwake = false;
             robotDeath.clip = _roboDeath;
             robotDeath.volume = soundValue;
-            robotDeath.Play();
         }
+        robotDeath.Play();
     }
 
     public void SetCutScene1(bool check)

@@ -265,7 +265,10 @@ public class SubmarineController : MonoBehaviour {
         if (colinfo.CompareTag("InRange"))
         {
             isInRange = false;
-            _rocketButton.GetComponent<Animator>().enabled = false;
+            if (_rocketButton)
+            {
+                _rocketButton.GetComponent<Animator>().enabled = false;
+            }
         }
     }
 

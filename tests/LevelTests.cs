@@ -157,6 +157,10 @@ public class LevelTests : GameTest
         Wait(3);
         Assert.Equal(0.2f, Health, 3);
         Assert.True(GameConstants.isShowingWarning && SoundManager.instance.warningBeep.isPlaying);
+        Click("Robot", "AddHealth", "50");
+        Assert.False(SoundManager.instance.warningBeep.isPlaying);
+        Click("Robot", "ApplyDamage", "50");
+        Assert.True(SoundManager.instance.warningBeep.isPlaying);
         Wait(1);
         Assert.Equal(0, Health);
         Assert.True(Active("LevelFailDialogue") && GameConstants.levelFailed);

@@ -34,6 +34,7 @@ public class VehicleTests : GameTest
         Assert.True(Active("RobotButton"));
         Assert.Same(Find("Jet"), Get<bl_MiniMap>("JetMap").m_Target);
 
+        Find("Jet").transform.localRotation = Quaternion.Euler(0, 90, 0);
         Click("RobotButton", "ConverToRobot");
         Assert.Equal(5, Speed);
         Assert.False(Active("Jet"));
@@ -41,6 +42,7 @@ public class VehicleTests : GameTest
         Wait(1.1f);
         Assert.True(Active("Robot") && Active("RobotControls"));
         Assert.Equal(Find("Jet").transform.localPosition + Vector3.up, Find("Robot").transform.localPosition);
+        Assert.Equal(90, Find("Robot").transform.eulerAngles.y, 2);
         Assert.False(Active("JetButton"));
         Wait(2);
         Assert.True(Active("JetButton"));
@@ -56,11 +58,13 @@ public class VehicleTests : GameTest
         Assert.True(Active("Jet") && Active("JetCamera") && Active("JetControls"));
         Assert.True(Get<UnityStandardAssets.Utility.SmoothFollow>("JetCamera").enabled);
         Assert.False(Get<ShakeCamera>("JetCamera").enabled);
+        Find("RobotDropPoint").transform.localRotation = Quaternion.Euler(0, 90, 0);
         Click("SwitchToRobotButton", "SwitchToRobotClicked");
         Assert.False(Active("Jet"));
         Wait(1.1f);
         Assert.True(Active("Robot") && Active("RobotControls"));
         Assert.Equal(Find("RobotDropPoint").transform.localPosition, Find("Robot").transform.localPosition);
+        Assert.Equal(90, Find("Robot").transform.eulerAngles.y, 2);
         Wait(2);
         Assert.False(Active("JetButton"));
     }
@@ -265,6 +269,10 @@ public class VehicleTests : GameTest
         Assert.True(Active("Truck") && Active("MapPreview") && Active("CarCamera"));
         Assert.Equal(new Vector3(100, 0, 0), Find("Truck").transform.position);
         Assert.Equal("truck_music", Get<AudioSource>("gameplay_music").clip.name);
+        Move("TrafficCar0", 100, 0, 40);
+        Wait(0.1f);
+        Move("TrafficCar0", -100, 0, 50);
+        Assert.True(Get<BoxCollider>("ParkingSpot").enabled && Get<MeshRenderer>("ParkingMarker0").enabled);
         Loop.HoldAxis("Vertical", 1);
         while (!Get<ParkedScript>("ParkingSpot").triggered) Wait(0.02f);
         var truck = Get<RCC_CarControllerV3>("Truck");

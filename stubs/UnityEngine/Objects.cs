@@ -162,11 +162,14 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
                 return null;
             }
-            return Loop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
+            Coroutine c = Loop.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
+            if (c != null) c.method = methodName;
+            return c;
         }
 
         public void StopCoroutine(IEnumerator routine) => Loop.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => Loop.StopCoroutines(this, c => c == routine);
+        public void StopCoroutine(string methodName) => Loop.StopCoroutines(this, c => c.method == methodName);
 
         public void Invoke(string methodName, float time) => StartCoroutine(Invoked(methodName, time));
         IEnumerator Invoked(string methodName, float time)
@@ -188,6 +191,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal double until;
