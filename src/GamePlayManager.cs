@@ -490,8 +490,8 @@ public class GamePlayManager : MonoBehaviour
     /// </summary>
     void SetStartPosition(Transform startPosition)
     {
-        int tag = GameConstants.currentLevel;
-        if (tag == 1 || tag == 2)
+        int level = GameConstants.currentLevel;
+        if (level == 1 || level == 2)
         {
             jet.transform.position = startPosition.position;
             jet.transform.rotation = startPosition.rotation;
@@ -575,8 +575,8 @@ public class GamePlayManager : MonoBehaviour
         Debug.Log("EnemyKilled");
         enemiesKilledSoFar++;
         // If "Selected_level" has never been saved, it is read as level 1.
-        int tag = PlayerPrefs.GetInt("Selected_level", 1);
-        if (tag <= GameConstants.TotalLevels)
+        int selectedLevel = PlayerPrefs.GetInt("Selected_level", 1);
+        if (selectedLevel <= GameConstants.TotalLevels)
         {
             StartCoroutine(UpdateEnemyBar(0));
             if (enemiesKilledSoFar == totalEnemiesToKill)
@@ -595,8 +595,7 @@ public class GamePlayManager : MonoBehaviour
                 // The spawner starts when the kill count equals criminalCountOnGround. In a flying
                 // level with, say, 4 ground criminals, it starts on the fourth kill while the
                 // tutorial status is 0.
-                int num1 = PlayerPrefs.GetInt("flyingTutorialStatus");
-                if (num1 == 0 && levelHandler.levelModel.isFlyingLevel && enemiesKilledSoFar == levelHandler.levelModel.criminalCountOnGround)
+                if (PlayerPrefs.GetInt("flyingTutorialStatus") == 0 && levelHandler.levelModel.isFlyingLevel && enemiesKilledSoFar == levelHandler.levelModel.criminalCountOnGround)
                 {
 
                     PlayerPrefs.Save();
@@ -639,13 +638,12 @@ public class GamePlayManager : MonoBehaviour
     void OnNextPressed()
     {
 
-        int num = PlayerPrefs.GetInt("Selected_level", 1);
+        int selectedLevel = PlayerPrefs.GetInt("Selected_level", 1);
 
-        if (num < GameConstants.TotalLevels)
+        if (selectedLevel < GameConstants.TotalLevels)
         {
             PlayerPrefs.SetInt("Selected_level", PlayerPrefs.GetInt("Selected_level", 1) + 1);
             GameConstants.currentLevel++;
-            num = PlayerPrefs.GetInt("Selected_level", 1);
             GameConstants.current_State = GameConstants.GamePlay;
             SceneManager.LoadSceneAsync(GameConstants.StatHandler);
         }
