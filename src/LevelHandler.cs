@@ -198,20 +198,18 @@ public class LevelHandler : MonoBehaviour
         // level numbering, with level 0 as the first child.
         currentLevel = PlayerPrefs.GetInt("Selected_level", 1) - 1;
         levelModel = transform.GetChild(currentLevel).GetComponent<LevelModel>();
-            int crntLvl = GameConstants.currentLevel;
+        int crntLvl = GameConstants.currentLevel;
+        levelModel.gameObject.SetActive(true);
+        // Levels 0 and 3 show the second and third child of the level object after a 1 second
+        // delay and hide them 7 seconds later. Spawning waits for the whole 8 seconds.
+        if (crntLvl == 0 || crntLvl == 3)
         {
-            levelModel.gameObject.SetActive(true);
-            // Levels 0 and 3 show the second and third child of the level object after a 1 second
-            // delay and hide them 7 seconds later. Spawning waits for the whole 8 seconds.
-            if (crntLvl == 0 || crntLvl == 3)
-            {
-                yield return new WaitForSeconds(1f);
-                transform.GetChild(currentLevel).GetChild(1).gameObject.SetActive(true);
-                transform.GetChild(currentLevel).GetChild(2).gameObject.SetActive(true);
-                yield return new WaitForSeconds(7f);
-                transform.GetChild(currentLevel).GetChild(1).gameObject.SetActive(false);
-                transform.GetChild(currentLevel).GetChild(2).gameObject.SetActive(false);
-            }
+            yield return new WaitForSeconds(1f);
+            transform.GetChild(currentLevel).GetChild(1).gameObject.SetActive(true);
+            transform.GetChild(currentLevel).GetChild(2).gameObject.SetActive(true);
+            yield return new WaitForSeconds(7f);
+            transform.GetChild(currentLevel).GetChild(1).gameObject.SetActive(false);
+            transform.GetChild(currentLevel).GetChild(2).gameObject.SetActive(false);
         }
         // Started by name, so renaming the spawn coroutine breaks this call without any compile
         // error.

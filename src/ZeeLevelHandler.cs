@@ -50,10 +50,10 @@ public class ZeeLevelHandler : MonoBehaviour {
 
     void OnEnable() {
         // SetGame reads the field as a child index, level 1 being child 0.
-        int currentLevel = PlayerPrefs.GetInt ("Selected_level", 1);
-        this.currentLevel = currentLevel - 1;
+        int selectedLevel = PlayerPrefs.GetInt ("Selected_level", 1);
+        currentLevel = selectedLevel - 1;
 		// Levels are numbered from 1 but children from 0, so level 1 uses child 0.
-		levelModel=transform.GetChild(currentLevel-1).GetComponent<LevelModel>();
+		levelModel=transform.GetChild(selectedLevel-1).GetComponent<LevelModel>();
 		isShootingLevel = levelModel.isShootingLevel;
         isRescueLevel = levelModel.isRescueLevel;
         isDualLevel = levelModel.isDualLevel;
@@ -62,7 +62,7 @@ public class ZeeLevelHandler : MonoBehaviour {
         StartCoroutine(AddDelay());
         StartCoroutine(StartGamePlay());
         // Alternates between the first two skyboxes: odd levels use index 1, even levels index 0.
-        RenderSettings.skybox = (_skyboxes[currentLevel%2]);
+        RenderSettings.skybox = _skyboxes[selectedLevel%2];
 	}
 
 	void Start () {
@@ -191,8 +191,8 @@ public class ZeeLevelHandler : MonoBehaviour {
 	public void EnableEnemySpawner(bool status){
 		// Underwater enemies are toggled only on levels marked as flying.
 		if (levelModel._underWaterEnemies != null && levelModel.isFlyingLevel) {
-			foreach (GameObject _enemies in levelModel._underWaterEnemies) {
-                _enemies.SetActive(status);
+			foreach (GameObject enemy in levelModel._underWaterEnemies) {
+                enemy.SetActive(status);
 				
 			}
 		}
