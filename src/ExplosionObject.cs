@@ -26,7 +26,7 @@ public class ExplosionObject : MonoBehaviour {
 			Random.Range(-10,20),
 			Random.Range(-10,10))/10;
 
-			GameObject part=Instantiate(Prefab,transform.position+pos,transform.rotation) as GameObject;
+			GameObject part=Instantiate(Prefab,transform.position+pos,transform.rotation);
 			Destroy(part,LifeTimeObject);
 		
 			float ScaleF=Scale;

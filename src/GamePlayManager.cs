@@ -429,13 +429,12 @@ public class GamePlayManager : MonoBehaviour
         gpUiManager.UpdateHealthBar(healthLeft);
     }
     /// <summary>
-    /// The argument goes straight to the health bar as a normalized value and is not subtracted
-    /// from anything.
+    /// The submarine's normalized health goes straight to the health bar.
     /// </summary>
-    public void ConsumeSubmarineHealth(float damage)
+    public void ConsumeSubmarineHealth(float healthLeft)
     {
         Debug.LogError("ConsumeSubmarineHealth......SubmarineSubmarineSubmarine");
-        NormalizedHealthLeft (damage); 
+        NormalizedHealthLeft (healthLeft); 
        
     }
     void GunBulletsFired(GameObject enemy)

@@ -81,9 +81,8 @@ public class LevelSelectionScript : MonoBehaviour
 	public void unloackAllButtonClicked()
 	{
         SoundManager.instance.PlayButtonClickSound();
-         string id = unlockAllLevels;
-		Debug.Log("Going to Purchase "+id);
-		GSSInAppPurchases.PurchaseItem(id, this);
+		Debug.Log("Going to Purchase "+unlockAllLevels);
+		GSSInAppPurchases.PurchaseItem(unlockAllLevels, this);
 	}
 
 	/// <summary>

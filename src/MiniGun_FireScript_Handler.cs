@@ -41,7 +41,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     private void Start()
     {
         pst = bulletTracer.GetComponent<ParticleSystem>();
-        ParticleSystem.EmissionModule em = pst.emission;
     }
 
     /// <summary>
@@ -167,9 +166,9 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         }
     }
 
-    public void fireButton_State(bool temp)
+    public void fireButton_State(bool pressed)
     {
-        if (temp)
+        if (pressed)
         {
             gunStartFiring = true;
         }
@@ -199,7 +198,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
         // Impact effect takes the hit object's rotation, not the surface normal, and is removed
         // after one second.
-        GameObject gOStraightObject = Instantiate(fireParticle, pos, obj.rotation);
-        Destroy(gOStraightObject, 1f);
+        GameObject impactEffect = Instantiate(fireParticle, pos, obj.rotation);
+        Destroy(impactEffect, 1f);
     }
 }

@@ -299,8 +299,7 @@ public class SubmarineController : MonoBehaviour {
             {
                 healthLeft = 0;
             }
-            float val = normalizeHealth();
-            GamePlayManager.instance.ConsumeSubmarineHealth(val);
+            GamePlayManager.instance.ConsumeSubmarineHealth(normalizeHealth());
         }
     }
     public float normalizeHealth()

@@ -34,7 +34,7 @@ public class TimerScript : MonoBehaviour {
             {
                 currentTime -= Time.deltaTime;
                 // Shown value is truncated, e.g. 4.7 seconds left displays "4".
-                TimerImage.text = string.Empty + (int)currentTime;
+                TimerImage.text = ((int)currentTime).ToString();
             }
             else
             {
