@@ -641,7 +641,7 @@ public class GamePlayManager : MonoBehaviour
 
         if (selectedLevel < GameConstants.TotalLevels)
         {
-            PlayerPrefs.SetInt("Selected_level", PlayerPrefs.GetInt("Selected_level", 1) + 1);
+            PlayerPrefs.SetInt("Selected_level", selectedLevel + 1);
             GameConstants.currentLevel++;
             GameConstants.current_State = GameConstants.GamePlay;
             SceneManager.LoadSceneAsync(GameConstants.StatHandler);
